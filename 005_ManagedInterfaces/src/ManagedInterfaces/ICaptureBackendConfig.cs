@@ -1,0 +1,11 @@
+namespace ManagedInterfaces
+{
+	/// <summary>
+	/// Both values are read-only through this interface.
+	/// </summary>
+	public interface ICaptureBackendConfig
+	{
+		bool UpdateEnabled { get; }
+		string UpdateUrl { get; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace ManagedInterfaces
+{
+	public interface INewsRefresh
+	{
+		/// <summary>
+		/// Takes no arguments; the implementer obtains the URLs itself.
+		/// </summary>
+		void RefreshNewsURLs();
+	}
+}
