@@ -25,7 +25,7 @@ namespace SystemInfoReporter
         {
             // The test is a plain substring match on the full path, so any folder whose name ends
             // in "Skin" is skipped too, at any depth.
-            WriteFileList(progDir, "progdir_list.txt", (p) => !p.Contains("Skin\\"));
+            WriteFileList(progDir, "progdir_list.txt", (p) => !p.Contains("Skin\\") && !p.Contains("Skin/"));
         }
 
         static void WriteProgdataList(string progDataDir)
