@@ -2,8 +2,6 @@ using System.Windows.Threading;
 using BelsaTra.Utils;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
-using TormeraComponents;
-using jData;
 using CaptureCore;
 
 internal partial class CaptureCoreAsyncer
@@ -36,7 +34,7 @@ internal partial class CaptureCoreAsyncer
         // The native pointer may be null, in which case the notice is dropped.
         if (m_pCaptureCore != null)
         {
-            CaptureCore.Module1.beb(m_pCaptureCore, item);
+            Module1.ShowRecordingLimitHint(m_pCaptureCore, item);
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-internal partial class Module1
+internal static partial class Module1
 {
     static unsafe fp* SubsystemMediatorRoot(CCaptureCore* p)
     {
@@ -771,6 +771,176 @@ internal partial class Module1
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
         gc.Target = target;
+        return p;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecurityCritical()]
+    internal static unsafe void FreeAsyncerRoot(fb* p)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        gc.Free();
+        *(int*)p = 0;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecuritySafeCritical()]
+    internal static unsafe fb* InitAsyncerRoot(fb* p)
+    {
+        *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
+        return p;
+    }
+
+    [System.Security.SecuritySafeCritical]
+    internal static unsafe MetaWebEx.ISubsystemMediator bjb(fp* p)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        return (MetaWebEx.ISubsystemMediator)gc.Target;
+    }
+
+    [System.Security.SecuritySafeCritical]
+    internal static unsafe MetaWebEx.ISubsystemMediator bjc(fp* p)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        return (MetaWebEx.ISubsystemMediator)gc.Target;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecurityCritical()]
+    internal static unsafe fp* AssignSubsystemMediatorRoot(fp* p, MetaWebEx.ISubsystemMediator target)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        gc.Target = target;
+        return p;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecurityCritical()]
+    internal static unsafe void FreeSubsystemMediatorRoot(fp* p)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        gc.Free();
+        *(int*)p = 0;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecuritySafeCritical()]
+    internal static unsafe fp* InitSubsystemMediatorRoot(fp* p)
+    {
+        *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
+        return p;
+    }
+
+    [System.Security.SecuritySafeCritical]
+    internal static unsafe CaptureCore.FeatureLimits bif(fk* p)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        return (CaptureCore.FeatureLimits)gc.Target;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecurityCritical()]
+    internal static unsafe fk* AssignFeatureLimitsRoot(fk* p, CaptureCore.FeatureLimits target)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        gc.Target = target;
+        return p;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecurityCritical()]
+    internal static unsafe void FreeFeatureLimitsRoot(fk* p)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        gc.Free();
+        *(int*)p = 0;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecuritySafeCritical()]
+    internal static unsafe fk* InitFeatureLimitsRoot(fk* p)
+    {
+        *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
+        return p;
+    }
+
+    [System.Security.SecuritySafeCritical]
+    internal static unsafe CaptureCore.SessionFolderManager bik(fl* p)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        return (CaptureCore.SessionFolderManager)gc.Target;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecurityCritical()]
+    internal static unsafe fl* AssignSessionFolderManagerRoot(fl* p, CaptureCore.SessionFolderManager target)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        gc.Target = target;
+        return p;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecurityCritical()]
+    internal static unsafe void FreeSessionFolderManagerRoot(fl* p)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        gc.Free();
+        *(int*)p = 0;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecuritySafeCritical()]
+    internal static unsafe fl* InitSessionFolderManagerRoot(fl* p)
+    {
+        *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
+        return p;
+    }
+
+    [System.Security.SecuritySafeCritical]
+    internal static unsafe CaptureCore.CaptureCoreManaged bjh(fr* p)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        return (CaptureCore.CaptureCoreManaged)gc.Target;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecurityCritical()]
+    internal static unsafe fr* AssignItemsRoot(fr* p, CaptureCore.CaptureCoreManaged target)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        gc.Target = target;
+        return p;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecurityCritical()]
+    internal static unsafe void FreeItemsRoot(fr* p)
+    {
+        IntPtr gcHandlePtr = new IntPtr(*(int*)p);
+        GCHandle gc = (GCHandle)gcHandlePtr;
+        gc.Free();
+        *(int*)p = 0;
+    }
+
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.Security.SecuritySafeCritical()]
+    internal static unsafe fr* InitItemsRoot(fr* p)
+    {
+        *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Security;
+using Microsoft.Win32;
 
 internal static partial class Module1
 {
@@ -169,11 +170,11 @@ internal static partial class Module1
     {
         // The validator is stored at 428 before the last step, because Init reads it back from the
         // same slot.
-        bgd((ex*)((byte*)@this + 428), featuresValidator);
-        bfz((ew*)((byte*)@this + 432), licenseManager);
-        bgi((ey*)((byte*)@this + 424), postProcessingQueue);
+        AssignFeaturesValidatorRoot((ex*)((byte*)@this + 428), featuresValidator);
+        AssignLicenseManagerRoot((ew*)((byte*)@this + 432), licenseManager);
+        AssignPostProcessingRoot((ey*)((byte*)@this + 424), postProcessingQueue);
         *(global::ITormeraManager**)((byte*)@this + 24) = pTormeraManager;
-        bif((fk*)((byte*)@this + 248)).Init(bgc((ex*)((byte*)@this + 428)));
+        bif((fk*)((byte*)@this + 248)).Init(FeaturesValidatorRootTarget((ex*)((byte*)@this + 428)));
     }
 
     /// <summary>
@@ -205,7 +206,7 @@ internal static partial class Module1
         {
             return;
         }
-        global::MetaWebEx.IFeature feature = beg(@this, isVideo);
+        global::MetaWebEx.IFeature feature = GetInternetFeature(@this, isVideo);
         if (feature != null && feature.IsStarted())
         {
             feature.Stop();
@@ -220,10 +221,10 @@ internal static partial class Module1
                 *(int*)((byte*)@this + 332) = 50;
             }
         }
-        // Essential mode is finalized, and ben runs, whenever the core exists, even if the feature
-        // was not started.
+        // Essential mode is finalized, and the session is reset, whenever the core exists, even if
+        // the feature was not started.
         FinalizeCapCoEssentialMode(@this);
-        ben(@this);
+        ResetSession(@this);
     }
 
     internal static unsafe void SetMuted(
@@ -231,7 +232,7 @@ internal static partial class Module1
         [MarshalAs(UnmanagedType.U1)] bool isVideo,
         [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        global::MetaWebEx.IFeature feature = beg(@this, isVideo);
+        global::MetaWebEx.IFeature feature = GetInternetFeature(@this, isVideo);
         if (feature != null)
         {
             feature.IsMuted = value;
@@ -243,7 +244,7 @@ internal static partial class Module1
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool isVideo)
     {
-        global::MetaWebEx.IFeature feature = beg(@this, isVideo);
+        global::MetaWebEx.IFeature feature = GetInternetFeature(@this, isVideo);
         if (feature != null)
         {
             return feature.IsMuted;
@@ -256,7 +257,7 @@ internal static partial class Module1
         [MarshalAs(UnmanagedType.U1)] bool isVideo,
         int value)
     {
-        global::MetaWebEx.IFeature feature = beg(@this, isVideo);
+        global::MetaWebEx.IFeature feature = GetInternetFeature(@this, isVideo);
         if (feature != null)
         {
             feature.VolumeLevel = value;
@@ -267,7 +268,7 @@ internal static partial class Module1
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool isVideo)
     {
-        global::MetaWebEx.IFeature feature = beg(@this, isVideo);
+        global::MetaWebEx.IFeature feature = GetInternetFeature(@this, isVideo);
         if (feature != null)
         {
             return feature.VolumeLevel;
@@ -379,9 +380,9 @@ internal static partial class Module1
         // The flag is cleared even when no mediator is set, so a second call does nothing.
         if (*((byte*)@this + 288) != 0)
         {
-            if (beu((eq*)((byte*)@this + 564)) != null)
+            if (MediatorRootValue((eq*)((byte*)@this + 564)) != null)
             {
-                bet((eq*)((byte*)@this + 564)).FinalizeCO();
+                MediatorRootTarget((eq*)((byte*)@this + 564)).FinalizeCO();
             }
             *((byte*)@this + 288) = 0;
         }
@@ -442,7 +443,7 @@ internal static partial class Module1
         cmd(value);
         // The flag at 241 selects which feature takes the global mute. The value is also passed to
         // cmd.
-        global::MetaWebEx.IFeature feature = beh(@this, *((byte*)@this + 241) != 0);
+        global::MetaWebEx.IFeature feature = GetStreamRecorderFeature(@this, *((byte*)@this + 241) != 0);
         feature.IsMuted = value;
     }
 
@@ -463,7 +464,7 @@ internal static partial class Module1
         }
         // The value goes to cmb first. It reaches the feature only if one exists.
         cmb(value);
-        global::MetaWebEx.IFeature feature = beh(@this, *((byte*)@this + 241) != 0);
+        global::MetaWebEx.IFeature feature = GetStreamRecorderFeature(@this, *((byte*)@this + 241) != 0);
         if (feature != null)
         {
             feature.VolumeLevel = value;
@@ -611,7 +612,7 @@ internal static partial class Module1
     internal static unsafe global::ManagedInterfaces.IAdaptiveStreamingJoiner GetAdaptiveStreamingJoiner(
         global::CCaptureCore* @this)
     {
-        return bft((ev*)((byte*)@this + 436));
+        return JoinerRootTarget((ev*)((byte*)@this + 436));
     }
 
     internal static unsafe global::IHookEngine* GetHookEngine(
@@ -623,7 +624,7 @@ internal static partial class Module1
     internal static unsafe global::CaptureCore.IFingerprintService GetFingerprintService(
         global::CCaptureCore* @this)
     {
-        return bfe((es*)((byte*)@this + 556));
+        return FingerprintRootTarget((es*)((byte*)@this + 556));
     }
 
     internal static unsafe void ReleaseSharedCount(global::boost.ei* @this)
@@ -680,9 +681,9 @@ internal static partial class Module1
     internal static unsafe bool IsActiveTagPollingBroken(
         global::CCaptureCore* @this)
     {
-        if (bfo((eu*)((byte*)@this + 440)) != null)
+        if (ConfigRootValue((eu*)((byte*)@this + 440)) != null)
         {
-            return bfn((eu*)((byte*)@this + 440)).ActiveTagPollingBroken;
+            return ConfigRootTarget((eu*)((byte*)@this + 440)).ActiveTagPollingBroken;
         }
         return false;
     }
@@ -725,7 +726,7 @@ internal static partial class Module1
         global::CaptureCore.CaptureCoreTormeraItem item)
     {
         // Video items never count as available, whatever their URL.
-        return !string.IsNullOrEmpty(item.coreItem.DownloadUrl) && !item.CoreItem.IsVideo;
+        return !string.IsNullOrEmpty(item.coreItem.DownloadUrl) && !item.coreItem.IsVideo;
     }
 
     internal static unsafe void OnProgressTimeReport(
@@ -808,7 +809,7 @@ internal static partial class Module1
         if (timeLimitReached)
         {
             // The same -4 adjustment gives the full object for the time-limit feature report.
-            bed((global::CCaptureCore*)((byte*)@this - 4), global::ManagedInterfaces.EnumTormeraFeatures.ScreenCaptureTimeLimit);
+            ShowPreBuyDialogForFeature((global::CCaptureCore*)((byte*)@this - 4), global::ManagedInterfaces.EnumTormeraFeatures.ScreenCaptureTimeLimit);
         }
     }
 
@@ -848,7 +849,7 @@ internal static partial class Module1
         global::CCaptureCore* @this,
         global::ManagedInterfaces.ICOMediatorManaged mediator)
     {
-        bev((eq*)((byte*)@this + 564), mediator);
+        AssignMediatorRoot((eq*)((byte*)@this + 564), mediator);
     }
 
     internal static unsafe void OnNewItem(
@@ -876,5 +877,223 @@ internal static partial class Module1
         global::CCaptureCore* @this)
     {
         return IsFeatureEnabled(@this, false) || IsFeatureEnabled(@this, true);
+    }
+
+    /// <summary>
+    /// new CCaptureCore: lays out the object and constructs it.
+    /// </summary>
+    internal static unsafe global::CCaptureCore* NewCaptureCore()
+    {
+        global::CCaptureCore* @this = (global::CCaptureCore*)AllocateMemory(1u, (uint)sizeof(global::CCaptureCore), false);
+        ConstructCaptureCore(@this);
+        return @this;
+    }
+
+    /// <summary>
+    /// delete: destructs the object and releases its memory.
+    /// </summary>
+    internal static unsafe void DeleteCaptureCore(
+        global::CCaptureCore* @this)
+    {
+        DestructCaptureCore(@this);
+        @delete(@this);
+    }
+
+    internal static unsafe void ConstructCaptureCore(
+        global::CCaptureCore* @this)
+    {
+        // Pointers, flags and kept values start cleared; both features start enabled and the kept
+        // video volume starts at 50, the value StopFeature resets it to.
+        for (int i = 0; i < sizeof(global::CCaptureCore); i++)
+        {
+            *((byte*)@this + i) = 0;
+        }
+        *((byte*)@this + 328) = 1;
+        *((byte*)@this + 329) = 1;
+        *(int*)((byte*)@this + 332) = 50;
+        InitSubsystemMediatorRoot((fp*)((byte*)@this + 12));
+        InitSessionFolderManagerRoot((fl*)((byte*)@this + 236));
+        InitFeatureLimitsRoot((fk*)((byte*)@this + 248));
+        InitPlaybackDeviceProviderRoot((ez*)((byte*)@this + 408));
+        InitDriverCheckerRoot((fa*)((byte*)@this + 412));
+        InitAsyncerRoot((fb*)((byte*)@this + 416));
+        InitItemsRoot((fr*)((byte*)@this + 420));
+        InitPostProcessingRoot((ey*)((byte*)@this + 424));
+        InitFeaturesValidatorRoot((ex*)((byte*)@this + 428));
+        InitLicenseManagerRoot((ew*)((byte*)@this + 432));
+        InitJoinerRoot((ev*)((byte*)@this + 436));
+        InitConfigRoot((eu*)((byte*)@this + 440));
+        ConstructString((global::ATL.ag*)((byte*)@this + 444), string.Empty);
+        InitSiteHintRoot((et*)((byte*)@this + 452));
+        InitFingerprintRoot((es*)((byte*)@this + 556));
+        InitTagsRoot((er*)((byte*)@this + 560));
+        InitMediatorRoot((eq*)((byte*)@this + 564));
+
+        AssignFeatureLimitsRoot((fk*)((byte*)@this + 248), new global::CaptureCore.FeatureLimits());
+        AssignSessionFolderManagerRoot((fl*)((byte*)@this + 236), new global::CaptureCore.SessionFolderManager());
+        AssignItemsRoot((fr*)((byte*)@this + 420), new global::CaptureCore.CaptureCoreManaged());
+        AssignConfigRoot((eu*)((byte*)@this + 440), new MetaWebExConfigManaged());
+        AssignJoinerRoot((ev*)((byte*)@this + 436), new global::CaptureCore.AdaptiveStreamingJoinerManaged());
+        AssignFingerprintRoot((es*)((byte*)@this + 556), new global::CaptureCore.FingerprintServiceManaged());
+        AssignPlaybackDeviceProviderRoot((ez*)((byte*)@this + 408), new PlaybackDeviceProvider());
+        AssignDriverCheckerRoot((fa*)((byte*)@this + 412), new DriverChecker());
+        AssignAsyncerRoot((fb*)((byte*)@this + 416), new CaptureCoreAsyncer(@this));
+        // The mediator stays null when the engine cannot be loaded; every engine call checks it.
+        MetaWebExInterfaceLoader loader = new MetaWebExInterfaceLoader();
+        AssignSubsystemMediatorRoot((fp*)((byte*)@this + 12), loader.LoadInterface<global::MetaWebEx.ISubsystemMediator>());
+    }
+
+    internal static unsafe void DestructCaptureCore(
+        global::CCaptureCore* @this)
+    {
+        FreeMediatorRoot((eq*)((byte*)@this + 564));
+        FreeTagsRoot((er*)((byte*)@this + 560));
+        FreeFingerprintRoot((es*)((byte*)@this + 556));
+        FreeSiteHintRoot((et*)((byte*)@this + 452));
+        cjx((global::ATL.ag*)((byte*)@this + 444));
+        FreeConfigRoot((eu*)((byte*)@this + 440));
+        FreeJoinerRoot((ev*)((byte*)@this + 436));
+        FreeLicenseManagerRoot((ew*)((byte*)@this + 432));
+        FreeFeaturesValidatorRoot((ex*)((byte*)@this + 428));
+        FreePostProcessingRoot((ey*)((byte*)@this + 424));
+        FreeItemsRoot((fr*)((byte*)@this + 420));
+        FreeAsyncerRoot((fb*)((byte*)@this + 416));
+        FreeDriverCheckerRoot((fa*)((byte*)@this + 412));
+        FreePlaybackDeviceProviderRoot((ez*)((byte*)@this + 408));
+        FreeFeatureLimitsRoot((fk*)((byte*)@this + 248));
+        FreeSessionFolderManagerRoot((fl*)((byte*)@this + 236));
+        FreeSubsystemMediatorRoot((fp*)((byte*)@this + 12));
+    }
+
+    /// <summary>
+    /// Global mute and volume of the recording, shared by all capture cores.
+    /// </summary>
+    private static bool g_isGloballyMuted = false;
+
+    private static int g_globalVolumeLevel = 50;
+
+    internal static void cmd([MarshalAs(UnmanagedType.U1)] bool value)
+    {
+        g_isGloballyMuted = value;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool cmc()
+    {
+        return g_isGloballyMuted;
+    }
+
+    internal static void cmb(int value)
+    {
+        g_globalVolumeLevel = value;
+    }
+
+    internal static int cma()
+    {
+        return g_globalVolumeLevel;
+    }
+
+    /// <summary>
+    /// The auto-record settings are DWORD values under this key; a missing value is off.
+    /// </summary>
+    internal const string CaptureSettingsKey = @"HKEY_CURRENT_USER\Software\Tormera\CaptureCore";
+
+    private static bool IsSettingOn(string name)
+    {
+        return Registry.GetValue(CaptureSettingsKey, name, 0) is int value && value != 0;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ckt()
+    {
+        return IsSettingOn("AutoRecordRadio");
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool cku()
+    {
+        return IsSettingOn("AutoRecordMusicAudio");
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ckv()
+    {
+        return IsSettingOn("AutoRecordVideo");
+    }
+
+    [DllImport("kernel32.dll", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    private static extern bool IsWow64Process(IntPtr process, [MarshalAs(UnmanagedType.Bool)] out bool wow64Process);
+
+    /// <summary>
+    /// A 32-bit capture core cannot hook a browser that runs as a 64-bit process. A process that
+    /// ends or cannot be opened meanwhile does not count.
+    /// </summary>
+    private static bool Is64BitProcessRunning(string processName)
+    {
+        foreach (Process process in Process.GetProcessesByName(processName))
+        {
+            try
+            {
+                if (IsWow64Process(process.Handle, out bool wow64Process) && !wow64Process)
+                {
+                    return true;
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+        return false;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ckz()
+    {
+        return Is64BitProcessRunning("chrome");
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool cky()
+    {
+        return Is64BitProcessRunning("firefox");
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ckx()
+    {
+        return Is64BitProcessRunning("iexplore");
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ckw()
+    {
+        return Is64BitProcessRunning("opera");
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool clr(
+        global::CHWndList* list,
+        global::HWND__* hwnd)
+    {
+        // The count comes first, then the handles as 32-bit values.
+        int count = *(int*)list;
+        for (int i = 0; i < count; i++)
+        {
+            if (*((int*)list + 1 + i) == (int)(long)hwnd)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    internal static global::CaptureCore.StreamingProcessInfo bmj(
+        global::MetaWebEx.IMetaWebExListener.StreamingProcessInfo processInfo)
+    {
+        global::CaptureCore.StreamingProcessInfo info = new global::CaptureCore.StreamingProcessInfo();
+        info.ProcessId = processInfo.ProcessId;
+        info.MainProcessName = processInfo.MainProcessName;
+        return info;
     }
 }

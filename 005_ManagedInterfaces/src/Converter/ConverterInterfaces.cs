@@ -1,0 +1,10 @@
+namespace Converter
+{
+	public interface IConverterTrackCollectionAdder
+	{
+	}
+
+	public interface IConverterService
+	{
+	}
+}

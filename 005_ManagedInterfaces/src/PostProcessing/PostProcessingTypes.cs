@@ -1,0 +1,10 @@
+namespace PostProcessing
+{
+	public interface IPostProcessing
+	{
+	}
+
+	public class PPQJob
+	{
+	}
+}

@@ -1,0 +1,14 @@
+namespace TormeraItems
+{
+	public class RippedFileData
+	{
+	}
+
+	public class TormeraItemData
+	{
+	}
+
+	public class MoFileInfo
+	{
+	}
+}

@@ -1,0 +1,469 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Threading;
+using BelsaTra.Utils;
+using CaptureCore;
+using Dialog_API;
+using ManagedInterfaces;
+using MetaWebEx;
+using MetaWebExEngine;
+using Microsoft.Win32;
+using Xunit;
+using States = IPostProcessingQueue.CJob.eStates;
+
+// The 64-bit layout of SetListener (+244) and ConstructDefaultPlaybackDevice (+8) overlaps the next
+// root, so neither is run here.
+public unsafe class CaptureCoreTests : IDisposable
+{
+    readonly CCaptureCore* core = Module1.NewCaptureCore();
+
+    public void Dispose() => Module1.DeleteCaptureCore(core);
+
+    byte* At(int offset) => (byte*)core + offset;
+    SubsystemMediator Engine => (SubsystemMediator)Module1.bjb((fp*)At(12));
+    Feature Tagging => (Feature)Engine.StreamRecorderWithTaggingFeature;
+    CaptureCoreManaged Items => Module1.bjh((fr*)At(420));
+
+    static CaptureCoreTormeraItem Item(int id, CaptureCoreCategory category, bool isVideo = false)
+    {
+        var item = new CaptureCoreTormeraItem { Category = category };
+        item.coreItem.MetaWebId = id;
+        item.coreItem.IsVideo = isVideo;
+        return item;
+    }
+
+    class Validator : IFeaturesValidator
+    {
+        public List<string> Calls = new List<string>();
+        public int getFeatureSizeLimit(EnumTormeraFeatures feature, bool silent) { Calls.Add(feature + " " + silent); return 10; }
+        public bool isFeatureAllowed(EnumTormeraFeatures feature, bool showLicenseDlg) => true;
+        public bool isFeatureVisible(EnumTormeraFeatures feature) => true;
+        public bool isFeatureLimited(EnumTormeraFeatures feature) => false;
+        public void incrementDemoCounter(EnumTormeraFeatures feature, int value, bool showLicenseDlg) { }
+        public int getFeatureTimeLimit(EnumTormeraFeatures feature, bool silent) => 0;
+        public void showFeatureTimeLimit(List<EnumTormeraFeatures> featuresList) { }
+        public void onLimitExceeded(EnumTormeraFeatures feature) { }
+        public void onLimitedMedia(List<EnumTormeraFeatures> featuresList) { }
+    }
+
+    class PostProcessingQueue : PostProcessing.IPostProcessing { }
+
+    class COMediator : ICOMediatorManaged
+    {
+        public int Finalized;
+        public bool FinalizeCO() { Finalized++; return true; }
+        public void SetInitiator(ICOInitiatorManaged initiator) { }
+        public void SetDisturber(ICODisturberManaged disturber) { }
+        public bool InitiateCO(CriticalOperationType coType) => true;
+        public bool AllowDisturbingCO(bool silent) => true;
+        public bool IsCOInProgress() => Finalized == 0;
+        public void RegisterDisturber() { }
+        public void UnregisterDisturber() { }
+    }
+
+    [Fact]
+    public void AllocateMemoryAlignsLargeBlocksAndRefusesBadSizes()
+    {
+        Assert.True(Module1.AllocateMemory(0u, 8u, true) == null);
+        Assert.Throws<OverflowException>(() => { Module1.AllocateMemory(536870912u, 8u, false); });
+        Assert.Throws<OverflowException>(() => { Module1.AllocateMemory(1u, uint.MaxValue - 10u, true); });
+        void* aligned = Module1.AllocateMemory(2u, 4096u, true);
+        void* block = ((void**)aligned)[-1];
+        Assert.Equal(0ul, (ulong)aligned % 32);
+        Assert.InRange((ulong)aligned - (ulong)block, 4ul, 35ul);
+        Module1.@delete(block);
+    }
+
+    [Fact]
+    public void ConstructionLoadsTheEngineAndCreatesTheManagedParts()
+    {
+        Assert.NotNull(Engine);
+        Assert.NotNull(Module1.bif((fk*)At(248)));
+        Assert.NotNull(Module1.bik((fl*)At(236)));
+        Assert.NotNull(Items);
+        Assert.NotNull(Module1.ConfigRootTarget((eu*)At(440)));
+        Assert.NotNull(Module1.GetAdaptiveStreamingJoiner(core));
+        Assert.NotNull(Module1.GetFingerprintService(core));
+        Assert.NotNull(Module1.PlaybackDeviceProviderRootTarget((ez*)At(408)));
+        Assert.NotNull(Module1.DriverCheckerRootTarget((fa*)At(412)));
+        Assert.NotNull(Module1.AsyncerRootTarget((fb*)At(416)));
+        Assert.True(Module1.IsAnyFeatureEnabled(core));
+        Assert.Equal("", new string(Module1.cjv((ATL.ak*)At(444))));
+    }
+
+    public class EngineLessCore : MarshalByRefObject
+    {
+        public string Run()
+        {
+            CCaptureCore* core = Module1.NewCaptureCore();
+            string result = string.Join(",", Module1.bjc((fp*)((byte*)core + 12)) == null, Module1.GetInternetFeature(core, true) == null,
+                Module1.GetVolumeLevel(core, true), Module1.IsRecording(core), Module1.GetAudioCore(core) == null, Module1.GetBrowsersUrlsMonitor(core) == null);
+            Module1.DeleteCaptureCore(core);
+            return result;
+        }
+    }
+
+    [Fact]
+    public void ConstructionWithoutTheEngineLeavesTheMediatorEmpty()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "noengine-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        foreach (string dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll").Where(f => Path.GetFileName(f) != MetaWebExInterfaceLoader.EngineFileName))
+            File.Copy(dll, Path.Combine(dir, Path.GetFileName(dll)));
+        AppDomain domain = AppDomain.CreateDomain("no engine", null, new AppDomainSetup { ApplicationBase = dir });
+        try
+        {
+            var probe = (EngineLessCore)domain.CreateInstanceAndUnwrap(typeof(EngineLessCore).Assembly.FullName, typeof(EngineLessCore).FullName);
+            Assert.Equal("True,True,50,False,True,True", probe.Run());
+        }
+        finally
+        {
+            AppDomain.Unload(domain);
+        }
+    }
+
+    [Fact]
+    public void InitializeCaptureCoreHandsTheValidatorToTheFeatureLimits()
+    {
+        var validator = new Validator();
+        var queue = new PostProcessingQueue();
+        Module1.InitializeCaptureCore(core, validator, null, queue, (ITormeraManager*)0x1234);
+        Assert.Same(validator, Module1.FeaturesValidatorRootTarget((ex*)At(428)));
+        Assert.Same(queue, Module1.PostProcessingRootTarget((ey*)At(424)));
+        Assert.Equal(0x1234L, (long)*(ITormeraManager**)At(24));
+        Module1.ShowRecordingLimitHint(core, Item(1, CaptureCoreCategory.CaptureCoreCategory_Music));
+        Assert.Equal(new[] { "TormeraFeature_OndemandAudiosAddRecordingLimit False" }, validator.Calls);
+    }
+
+    [Fact]
+    public void StopFeatureStopsTheVideoFeatureAndResetsTheSession()
+    {
+        var video = (Feature)Engine.InternetVideoFeature;
+        video.Start();
+        video.IsMuted = true;
+        video.VolumeLevel = 80;
+        *At(449) = 1;
+        Module1.StopFeature(core, true);
+        Assert.False(video.IsStarted());
+        Assert.False(video.IsMuted);
+        Assert.Equal(50, video.VolumeLevel);
+        Assert.Equal(0, *At(449));
+        Assert.Equal("", Module1.bik((fl*)At(236)).SessionPath);
+    }
+
+    [Fact]
+    public void EssentialModeIsFinalizedOnceThroughTheCOMediator()
+    {
+        var mediator = new COMediator();
+        Module1.SetCOMediatorManaged(core, mediator);
+        *At(288) = 1;
+        Module1.FinalizeCapCoEssentialMode(core);
+        Module1.FinalizeCapCoEssentialMode(core);
+        Assert.Equal(1, mediator.Finalized);
+        Assert.Equal(0, *At(288));
+    }
+
+    [Fact]
+    public void MuteAndVolumeGoToTheFeatureOrToTheGlobalSetting()
+    {
+        Module1.SetMuted(core, false, true);
+        Module1.SetVolumeLevel(core, true, 30);
+        Assert.True(Module1.IsMuted(core, false));
+        Assert.False(Module1.IsMuted(core, true));
+        Assert.Equal(30, Module1.GetVolumeLevel(core, true));
+        Module1.SetMuted(core, true);
+        Module1.SetVolumeLevel(core, 70);
+        Assert.True(Module1.IsMuted(core) && Tagging.IsMuted);
+        Assert.Equal(70, Module1.GetVolumeLevel(core));
+        Assert.Equal(70, Tagging.VolumeLevel);
+        Module1.SetMuted(core, false);
+        Module1.SetVolumeLevel(core, 50);
+    }
+
+    [Fact]
+    public void StreamRecorderSettingsAndStateComeFromTheTaggingRecorder()
+    {
+        var speed = new MetaWebEx.RecordingSpeed();
+        Module1.SetHighSpeedHooking(core, true);
+        Module1.SetOptimizedForAudiobooks(core, true);
+        Module1.SetStudioQualityRecording(core, true);
+        Module1.SetCurrentRecordingSpeed(core, speed);
+        Assert.True(Module1.IsHighSpeedHooking(core) && Module1.IsOptimizedForAudiobooks(core) && Module1.IsStudioQualityRecording(core));
+        Assert.Same(speed, Module1.GetCurrentRecordingSpeed(core));
+        Assert.False(Module1.IsRecording(core));
+        Tagging.Start();
+        Assert.True(Module1.IsRecording(core, 5) && Module1.IsHooking(core));
+        Assert.Equal(0d, Module1.GetAvgVolumeLevel(core));
+        Module1.CaptureSubtitles(core, true);
+        Assert.True(((VideoHook)Engine.InternetVideoFeature.GetHookEngine().GetVideoHook()).IsCapturingSubtitles);
+        Module1.ConfigRootTarget((eu*)At(440)).ActiveTagPollingBroken = true;
+        Assert.True(Module1.IsActiveTagPollingBroken(core));
+    }
+
+    [Fact]
+    public void SessionTagsReachTheRecorderAndResetSessionClearsThem()
+    {
+        int* s = stackalloc int[6];
+        string[] texts = { "Artist", "Album", "Rock", "Episode", "Series", "Net" };
+        for (int i = 0; i < 6; i++) Module1.ConstructString((ATL.ag*)(s + i), texts[i]);
+        Module1.SetSessionTags(core, (ATL.ag*)s, (ATL.ag*)(s + 1), 2015, (ATL.ag*)(s + 2), 3, true);
+        Module1.SetSessionTagsActive(core, true);
+        SessionTags tags = Tagging.SessionTags;
+        Assert.Equal("Artist Album 2015 Rock 3 True", string.Join(" ", tags.Artist, tags.Album, tags.Year, tags.Genre, tags.TrackNumber, tags.AutoIncrementTrackNumber));
+        Assert.True(Tagging.SessionTagsActive);
+        Module1.SetVideoSessionTags(core, (ATL.ag*)(s + 3), (ATL.ag*)(s + 4), 0, (ATL.ag*)(s + 5), (ATL.ag*)s, (ATL.ag*)(s + 1));
+        TagsViewModel video = Module1.TagsRootTarget((er*)At(560));
+        Assert.Equal("Episode Series 0 Net Album Artist", string.Join(" ", video.Title, video.TvShow, video.Year, video.TvNetworkName, video.Source, video.Lyrics));
+        *At(448) = 1;
+        Module1.ResetSession(core);
+        Assert.Null(Module1.TagsRootTarget((er*)At(560)));
+        Assert.Equal(0, *At(448));
+        Assert.False(Module1.bik((fl*)At(236)).IsSessionActive);
+        for (int i = 0; i < 6; i++) Module1.cjx((ATL.ag*)(s + i));
+    }
+
+    [Fact]
+    public void StartTormeraItemFollowsCategoryAndDownloadState()
+    {
+        var download = Item(1, CaptureCoreCategory.Download);
+        Assert.True(Module1.StartTormeraItem(core, download));
+        Assert.Equal(States.eQueued, download.GetDownloadingStatus());
+        var rerecord = Item(2, CaptureCoreCategory.Rerecord);
+        rerecord.coreItem.ElapsedSeconds = 40;
+        Assert.True(Module1.StartTormeraItem(core, rerecord));
+        Assert.Equal(0, rerecord.coreItem.ElapsedSeconds);
+        Assert.True(Module1.StartTormeraItem(core, Item(3, CaptureCoreCategory.Record)));
+        Assert.Equal(new[] { 1, 2, 3 }, Engine.StartedItems);
+        Assert.False(Module1.StartTormeraItem(core, Item(4, CaptureCoreCategory.CaptureCoreCategory_Music)));
+
+        var downloaded = Item(5, CaptureCoreCategory.Download);
+        downloaded.SetDownloadingStatus(States.eDownloaded);
+        downloaded.DownloadedFilePath = Path.GetTempFileName();
+        downloaded.ExportFilePath = downloaded.DownloadedFilePath + ".export";
+        Assert.True(Module1.StartTormeraItem(core, downloaded));
+        Assert.True(File.Exists(downloaded.ExportFilePath));
+        downloaded.DownloadedFilePath = "missing";
+        Assert.False(Module1.StartTormeraItem(core, downloaded));
+        Assert.Equal(3, Engine.StartedItems.Count);
+    }
+
+    [Fact]
+    public void AutoRecordingFollowsTheItemAndTheCategorySettings()
+    {
+        using (RegistryKey settings = Registry.CurrentUser.CreateSubKey(@"Software\Tormera\CaptureCore"))
+        {
+            settings.SetValue("AutoRecordRadio", 1);
+            settings.SetValue("AutoRecordVideo", 1);
+            settings.SetValue("AutoRecordMusicAudio", 0);
+        }
+        try
+        {
+            Assert.True(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Radio, false));
+            Assert.True(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Podcast, false));
+            Assert.True(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Music, true));
+            Assert.False(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Music, false));
+            Assert.False(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.Download, true));
+            var music = Item(1, CaptureCoreCategory.CaptureCoreCategory_Music);
+            Assert.False(Module1.IsAutoRecordable(core, music));
+            music.mweItem.Attribs.IsAutoRecordable = true;
+            Assert.True(Module1.IsAutoRecordable(core, music));
+        }
+        finally
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Tormera\CaptureCore");
+        }
+        Assert.False(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Radio, false));
+    }
+
+    [Fact]
+    public void ShouldFinalizeDownloadOnSuccessOrOnACancelThatAsksForIt()
+    {
+        var item = Item(1, CaptureCoreCategory.Download);
+        Assert.True(Module1.ShouldFinalizeDownload(core, EOperationResult.OperationResult_CompletedSuccessfully, item));
+        Assert.False(Module1.ShouldFinalizeDownload(core, EOperationResult.OperationResult_Canceled, item));
+        item.FinalizeIt = true;
+        Assert.True(Module1.ShouldFinalizeDownload(core, EOperationResult.OperationResult_Canceled, item));
+        Assert.False(Module1.ShouldFinalizeDownload(core, (EOperationResult)7, item));
+    }
+
+    [Fact]
+    public void IsDownloadCancelNeededUnlessTheItemIsEditedOrDescribed()
+    {
+        var item = Item(1, CaptureCoreCategory.Download);
+        Module1.OnNewItem(core, item);
+        Assert.True(Module1.IsDownloadCancelNeeded(core, 2));
+        Assert.True(Module1.IsDownloadCancelNeeded(core, 1));
+        item.coreItem.HasUserDescription = true;
+        Assert.False(Module1.IsDownloadCancelNeeded(core, 1));
+        item.coreItem.HasUserDescription = false;
+        item.coreItem.IsEditMode = true;
+        Assert.False(Module1.IsDownloadCancelNeeded(core, 1));
+    }
+
+    [Fact]
+    public void IsUrlAvailableOnlyForAudioWithAUrl()
+    {
+        var item = Item(1, CaptureCoreCategory.Download);
+        Assert.False(Module1.IsUrlAvailable(core, item));
+        item.coreItem.DownloadUrl = "http://localhost/a.mp3";
+        Assert.True(Module1.IsUrlAvailable(core, item));
+        item.coreItem.IsVideo = true;
+        Assert.False(Module1.IsUrlAvailable(core, item));
+    }
+
+    [Fact]
+    public void SoftCastForAudioWhoseUrlNeedsResolvingWithoutAlternatives()
+    {
+        var item = Item(1, CaptureCoreCategory.Download);
+        var mweItem = new MetaWebEx.Item { UrlNeedsResolving = true };
+        Assert.True(Module1.SoftCast(core, mweItem, item));
+        Assert.True(item.coreItem.UrlNeedsResolving);
+        mweItem.AlternativeQualityFormatList.Add(new AlternativeQualityFormat());
+        Assert.False(Module1.SoftCast(core, mweItem, item));
+        Assert.False(Module1.SoftCast(core, new MetaWebEx.Item { IsVideo = true, UrlNeedsResolving = true }, item));
+    }
+
+    [Fact]
+    public void NewItemsAndProgressReportsCountForEnabledFeatures()
+    {
+        var audio = Item(1, CaptureCoreCategory.Record);
+        Module1.OnNewDetectedItem(core, Item(2, CaptureCoreCategory.Record, true));
+        Assert.False(Module1.IsAnyItemNew(core));
+        Module1.OnNewItem(core, audio);
+        Module1.OnProgressTimeReport(core, 1, 42);
+        Assert.Equal(42, audio.coreItem.ElapsedSeconds);
+        Assert.True(Module1.IsAnyItemNew(core));
+        *At(328) = 0;
+        Assert.False(Module1.IsAnyItemNew(core));
+    }
+
+    [Fact]
+    public void StreamingProcessNoticesReachTheItemsSide()
+    {
+        var info = new IMetaWebExListener.StreamingProcessInfo { ProcessId = 7, MainProcessName = "chrome.exe" };
+        Module1.OnStreamingProcessCreated(core, info);
+        Assert.Equal("7 chrome.exe", string.Join(" ", Items.StreamingProcesses.Select(p => p.ProcessId + " " + p.MainProcessName)));
+        Module1.OnStreamingProcessDestroyed(core, info);
+        Assert.Empty(Items.StreamingProcesses);
+    }
+
+    [Fact]
+    public void SiteDataComesFromTheEngine()
+    {
+        Assert.Same(Engine.SiteMetadata.VideoSiteHints, Module1.GetSiteHints(core, true));
+        Assert.Same(Engine.SiteMetadata.AudioSiteHints, Module1.GetSiteHints(core, false));
+        Assert.Same(Engine.SiteMetadata.WebLinks, Module1.GetMediaMarketUrls(core));
+        Assert.Same(Engine.DomainRecognizer, Module1.GetDomainRecognizer(core));
+        var hint = new SiteHint();
+        Assert.Null(Module1.FindSiteHintBrowser(core, hint, "chrome.exe"));
+        hint.Browsers.Add(new SiteHintBrowser { Id = "Firefox" });
+        hint.Browsers.Add(new SiteHintBrowser { Id = "Chrome" });
+        Assert.Same(hint.Browsers[1], Module1.FindSiteHintBrowser(core, hint, "C:\\Apps\\CHROME.exe"));
+        Assert.Null(Module1.FindSiteHintBrowser(core, hint, "opera.exe"));
+    }
+
+    [Fact]
+    public void MonitorsRecorderResolutionManagerAndAudioCoreAreLoadedAnew()
+    {
+        Assert.IsType<BrowsersUrlsMonitor>(Module1.GetBrowsersUrlsMonitor(core));
+        Assert.IsType<OpenedSourcesMonitor>(Module1.GetOpenedSourcesMonitor(core));
+        Assert.IsType<UrlListRecorder>(Module1.GetUrlListRecorder(core));
+        Assert.IsType<DisplayResolutionManager>(Module1.GetDisplayResolutionManager(core));
+        Assert.IsType<AudioCore>(Module1.GetAudioCore(core));
+        Assert.NotSame(Module1.GetAudioCore(core), Module1.GetAudioCore(core));
+    }
+
+    [Fact]
+    public void ScreenCaptureStatesAndTheTimeLimitPrompt()
+    {
+        var inner = (CCaptureCore*)At(4);
+        DialogAPI dialogs = DialogAPI.Instance;
+        int prompts = dialogs.ShownPrompts.Count;
+        Module1.OnCaptureSuccessfullyFinished(inner);
+        Assert.Equal(Capture.FeatureState.Succeeded, Items.featureStates.ScreenCaptureFeatureState);
+        Module1.OnCaptureFinished(inner);
+        Assert.Equal(Capture.FeatureState.Finished, Items.featureStates.ScreenCaptureFeatureState);
+        Module1.DisableMiniPlayer2OnFinished(inner, false);
+        Assert.Equal(Capture.FeatureState.Disabled, Items.featureStates.ScreenCaptureFeatureState);
+        Assert.Equal(prompts, dialogs.ShownPrompts.Count);
+        Module1.DisableMiniPlayer2OnFinished(inner, true);
+        Assert.Equal(prompts + 1, dialogs.ShownPrompts.Count);
+        Assert.DoesNotContain(EnumTormeraFeatures.ScreenCaptureTimeLimit, dialogs.UnavailableFeatures);
+        dialogs.BuyNowTakenAnswer = true;
+        Module1.DisableMiniPlayer2OnFinished(inner, true);
+        dialogs.BuyNowTakenAnswer = false;
+        Assert.Contains(EnumTormeraFeatures.ScreenCaptureTimeLimit, dialogs.UnavailableFeatures);
+        Assert.True(dialogs.CanShowBuyNowContext);
+        *At(449) = 1;
+        Module1.DisableMiniPlayer2OnFinished(inner, true);
+        Assert.Equal(prompts + 2, dialogs.ShownPrompts.Count);
+    }
+
+    [Fact]
+    public void AsyncerPostsItsCallsToTheUIDispatcher()
+    {
+        var ready = new ManualResetEventSlim();
+        var ui = new Thread(() => { _ = UIDispatcher.Dispatcher; ready.Set(); Dispatcher.Run(); });
+        ui.Start();
+        ready.Wait();
+        CaptureCoreAsyncer asyncer = Module1.AsyncerRootTarget((fb*)At(416));
+        Module1.OnNewItem(core, Item(1, CaptureCoreCategory.Download));
+        DialogAPI.Instance.BuyNowTakenAnswer = true;
+        asyncer.OnItemLimitReached(Item(2, CaptureCoreCategory.CaptureCoreCategory_TV));
+        asyncer.RemoveDownload(1, 20u);
+        SpinWait.SpinUntil(() => Items.GetItem(1) == null, 5000);
+        UIDispatcher.Dispatcher.BeginInvoke(DispatcherPriority.Send, new Action(UIDispatcher.Dispatcher.InvokeShutdown));
+        DialogAPI.Instance.BuyNowTakenAnswer = false;
+        ui.Join();
+        Assert.Null(Items.GetItem(1));
+        Assert.Contains(EnumTormeraFeatures.TormeraFeature_OndemandVideosAddRecordingLimit, DialogAPI.Instance.UnavailableFeatures);
+    }
+
+    [Fact]
+    public void IsWindowIncludedLooksUpTheWindowList()
+    {
+        Assert.False(Module1.IsWindowIncluded(core, (HWND__*)0x10));
+        int* list = (int*)At(512);
+        list[0] = 2;
+        list[1] = 0x20;
+        list[2] = 0x10;
+        Assert.True(Module1.IsWindowIncluded(core, (HWND__*)0x10));
+        Assert.False(Module1.IsWindowIncluded(core, (HWND__*)0x30));
+    }
+
+    [Fact]
+    public void TheJoinerJoinsThePartsOfTheItemItLastStarted()
+    {
+        IAdaptiveStreamingJoiner joiner = Module1.GetAdaptiveStreamingJoiner(core);
+        var item = Item(1, CaptureCoreCategory.Record);
+        Assert.False(joiner.startJoin(item));
+        string dir = Path.Combine(Path.GetTempPath(), "join-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "a"), "video");
+        File.WriteAllText(Path.Combine(dir, "b"), "audio");
+        item.StreamPartFiles.AddRange(new[] { Path.Combine(dir, "a"), Path.Combine(dir, "b") });
+        item.JoinedFilePath = Path.Combine(dir, "joined");
+        Assert.True(joiner.startJoin(item));
+        SpinWait.SpinUntil(joiner.isCurrentJoinReady, 5000);
+        Assert.Equal(AdaptiveStreamingJoinResult.Succeeded, joiner.getCurrentJoinResult());
+        Assert.Equal(100, joiner.getJoinProgress());
+        Assert.Equal("videoaudio", File.ReadAllText(item.JoinedFilePath));
+
+        item.StreamPartFiles.Add(Path.Combine(dir, "missing"));
+        Assert.True(joiner.startJoin(item));
+        SpinWait.SpinUntil(joiner.isCurrentJoinReady, 5000);
+        Assert.Equal(AdaptiveStreamingJoinResult.Failed, joiner.getCurrentJoinResult());
+
+        using (var big = File.Create(Path.Combine(dir, "big"))) big.SetLength(512L << 20);
+        item.StreamPartFiles.Clear();
+        item.StreamPartFiles.Add(Path.Combine(dir, "big"));
+        Assert.True(joiner.startJoin(item));
+        joiner.stopCurrentJoin();
+        Assert.Equal(AdaptiveStreamingJoinResult.Stopped, joiner.getCurrentJoinResult());
+        Assert.False(File.Exists(item.JoinedFilePath));
+        Directory.Delete(dir, true);
+    }
+}
