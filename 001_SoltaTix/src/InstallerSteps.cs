@@ -186,7 +186,7 @@ namespace SoltaTix {
                 case InstallStep.Download: {
                         bool isSuccess = false;
                         if(iceApp.isDownloadFinished(ref isSuccess)) {
-                            exitReason = isSuccess ? ExitReason.Success : ExitReason.DownloadFail;
+                            exitReason = isSuccess ? ExitReason.Success : ExitReason.CannotDownloadArchive;
                             return true;
                         }
                         return false;
@@ -197,7 +197,7 @@ namespace SoltaTix {
                 case InstallStep.PACStep34: {
                         bool isSuccess = false;
                         if(iceApp.isProcessThreadStepFinished(step, ref isSuccess)) {
-                            exitReason = isSuccess ? ExitReason.Success : ExitReason.PACFail;
+                            exitReason = isSuccess ? ExitReason.Success : ExitReason.UnknownFailure;
                             return true;
                         }
                         return false;
@@ -249,6 +249,7 @@ namespace SoltaTix {
         public bool IsCancelEnabled => currentStep < InstallStep.PACStep34;
 
         public void cancelInstaller() {
+            canceledUnpacking = currentStep == InstallStep.UnpackSFXArchive;
             switch(currentStep) {
                 case InstallStep.Download:
                     iceApp.stopDownload(); break;

@@ -14,21 +14,17 @@ namespace SoltaTix
         private InstallerSteps installerSteps = null;
         private DispatcherTimer timer = new DispatcherTimer();
 
-        /// <summary>
-        /// mainPage is read for Title and Icon before the null check below, so a null mainPage
-        /// throws here and the CenterScreen branch cannot be reached.
-        /// </summary>
         public ProgressDialog(Window mainPage, InstallerSteps installerSteps, CiceApp iceApp)
         {
             InitializeComponent();
             
             this.installerSteps = installerSteps;
             this.mainPage = mainPage;
-            this.Title = mainPage.Title;
-            this.Icon = mainPage.Icon;
             
             if (mainPage != null)
             {
+                this.Title = mainPage.Title;
+                this.Icon = mainPage.Icon;
                 this.WindowStartupLocation = WindowStartupLocation.Manual;
             }
             else
@@ -52,14 +48,14 @@ namespace SoltaTix
             textBlockProgressStep.Text = string.Empty;
 
             // define install steps along with the progress at which they are completed
-            installerSteps.setStepDisplayTextAndProgress(InstallStep.DownloadSetupArchive,  20, getStringResource("String_ProgressStep_DownloadSetupArchive"));
-            installerSteps.setStepDisplayTextAndProgress(InstallStep.UnpackSetupArchive,    30, getStringResource("String_ProgressStep_UnpackSetupArchive"));
-            installerSteps.setStepDisplayTextAndProgress(InstallStep.UpdatePropertiesFromMsi,
+            installerSteps.setStepDisplayTextAndProgress(InstallStep.Download,              20, getStringResource("String_ProgressStep_DownloadSetupArchive"));
+            installerSteps.setStepDisplayTextAndProgress(InstallStep.UnpackSFXArchive,      30, getStringResource("String_ProgressStep_UnpackSetupArchive"));
+            installerSteps.setStepDisplayTextAndProgress(InstallStep.ParseMSIFile,
                                                                                             33, getStringResource("String_ProgressStep_UpdatePropertiesFromMsi"));
-            installerSteps.setStepDisplayTextAndProgress(InstallStep.InstallDotNet,         40, getStringResource("String_ProgressStep_InstallDotNet"));
-            installerSteps.setStepDisplayTextAndProgress(InstallStep.InstallVCRedist,       45, getStringResource("String_ProgressStep_InstallVCRedist"));
-            installerSteps.setStepDisplayTextAndProgress(InstallStep.RunMSI,                85, getStringResource("String_ProgressStep_RunMSI"));
-            installerSteps.setStepDisplayTextAndProgress(InstallStep.StartTormera,          100, getStringResource("String_ProgressStep_StartTormera"));
+            installerSteps.setStepDisplayTextAndProgress(InstallStep.InstallDotNetFramework,40, getStringResource("String_ProgressStep_InstallDotNet"));
+            installerSteps.setStepDisplayTextAndProgress(InstallStep.InstallVCredist,       45, getStringResource("String_ProgressStep_InstallVCRedist"));
+            installerSteps.setStepDisplayTextAndProgress(InstallStep.PACStep34,             85, getStringResource("String_ProgressStep_RunMSI"));
+            installerSteps.setStepDisplayTextAndProgress(InstallStep.LaunchApp,             100, getStringResource("String_ProgressStep_StartTormera"));
         }
 
         public string getStringResource(string key)
