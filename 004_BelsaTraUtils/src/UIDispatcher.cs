@@ -5,9 +5,17 @@ namespace BelsaTra.Utils
     public static class UIDispatcher
     {
         /// <summary>
-        /// The dispatcher of the thread that first asks for it; the program does so from its UI
-        /// thread, so work posted here runs on the UI thread.
+        /// Set on the first use, which the explicit static constructor makes exact: the program asks
+        /// from its UI thread, so work posted here runs on the UI thread.
         /// </summary>
-        public static Dispatcher Dispatcher { get; } = Dispatcher.CurrentDispatcher;
+        static UIDispatcher()
+        {
+            Dispatcher = Dispatcher.CurrentDispatcher;
+        }
+
+        /// <summary>
+        /// The dispatcher of the thread that first asks for it.
+        /// </summary>
+        public static Dispatcher Dispatcher { get; }
     }
 }
