@@ -38,7 +38,6 @@ namespace boost
         internal class sp_counted_base
         {
             internal int use_count = 1;
-            internal Action dispose;
         }
     }
 }
@@ -116,7 +115,7 @@ internal static partial class Module1
     }
 
     /// <summary>
-    /// Releases one use of a shared count; the last one disposes the object and frees the count.
+    /// Releases one use of a shared count; the last one frees the count.
     /// </summary>
     internal static void axs(int countHandle)
     {
@@ -124,7 +123,6 @@ internal static partial class Module1
         boost.detail.sp_counted_base count = (boost.detail.sp_counted_base)handle.Target;
         if (--count.use_count == 0)
         {
-            count.dispose?.Invoke();
             handle.Free();
         }
     }

@@ -22,16 +22,10 @@ namespace BelsaTra.BaseServices.DebugUtils
             m_watch.Start();
         }
 
-        /// <summary>
-        /// Only a Stop that ends a running Start counts as a run.
-        /// </summary>
         public void Stop()
         {
-            if (m_watch.IsRunning)
-            {
-                m_watch.Stop();
-                m_count++;
-            }
+            m_watch.Stop();
+            m_count++;
         }
 
         public void Reset()
