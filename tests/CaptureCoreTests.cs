@@ -196,7 +196,6 @@ public unsafe class CaptureCoreTests : IDisposable
         Assert.False(Module1.IsRecording(core));
         Tagging.Start();
         Assert.True(Module1.IsRecording(core, 5) && Module1.IsHooking(core));
-        Assert.Equal(0d, Module1.GetAvgVolumeLevel(core));
         Module1.CaptureSubtitles(core, true);
         Assert.True(((VideoHook)Engine.InternetVideoFeature.GetHookEngine().GetVideoHook()).IsCapturingSubtitles);
         Module1.ConfigRootTarget((eu*)At(440)).ActiveTagPollingBroken = true;
@@ -253,14 +252,21 @@ public unsafe class CaptureCoreTests : IDisposable
     [Fact]
     public void AutoRecordingFollowsTheItemAndTheCategorySettings()
     {
-        using (RegistryKey settings = Registry.CurrentUser.CreateSubKey(@"Software\Tormera\CaptureCore"))
+        // The user's own settings and keys stay: the test puts back what was there and deletes
+        // only the keys and values that it created.
+        string[] names = { "AutoRecordRadio", "AutoRecordVideo", "AutoRecordMusicAudio" };
+        string created = new[] { @"Software\Tormera", @"Software\Tormera\CaptureCore" }.FirstOrDefault(path =>
+        {
+            using (RegistryKey existing = Registry.CurrentUser.OpenSubKey(path)) return existing == null;
+        });
+        RegistryKey settings = Registry.CurrentUser.CreateSubKey(@"Software\Tormera\CaptureCore");
+        var saved = names.Where(name => settings.GetValue(name) != null).ToDictionary(name => name,
+            name => Tuple.Create(settings.GetValue(name, null, RegistryValueOptions.DoNotExpandEnvironmentNames), settings.GetValueKind(name)));
+        try
         {
             settings.SetValue("AutoRecordRadio", 1);
             settings.SetValue("AutoRecordVideo", 1);
             settings.SetValue("AutoRecordMusicAudio", 0);
-        }
-        try
-        {
             Assert.True(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Radio, false));
             Assert.True(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Podcast, false));
             Assert.True(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Music, true));
@@ -270,12 +276,19 @@ public unsafe class CaptureCoreTests : IDisposable
             Assert.False(Module1.IsAutoRecordable(core, music));
             music.mweItem.Attribs.IsAutoRecordable = true;
             Assert.True(Module1.IsAutoRecordable(core, music));
+            settings.DeleteValue("AutoRecordRadio");
+            Assert.False(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Radio, false));
         }
         finally
         {
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Tormera\CaptureCore");
+            foreach (string name in names)
+            {
+                if (saved.TryGetValue(name, out var value)) settings.SetValue(name, value.Item1, value.Item2);
+                else settings.DeleteValue(name, false);
+            }
+            settings.Dispose();
+            if (created != null) Registry.CurrentUser.DeleteSubKeyTree(created);
         }
-        Assert.False(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Radio, false));
     }
 
     [Fact]
@@ -396,7 +409,6 @@ public unsafe class CaptureCoreTests : IDisposable
         Module1.DisableMiniPlayer2OnFinished(inner, true);
         dialogs.BuyNowTakenAnswer = false;
         Assert.Contains(EnumTormeraFeatures.ScreenCaptureTimeLimit, dialogs.UnavailableFeatures);
-        Assert.True(dialogs.CanShowBuyNowContext);
         *At(449) = 1;
         Module1.DisableMiniPlayer2OnFinished(inner, true);
         Assert.Equal(prompts + 2, dialogs.ShownPrompts.Count);

@@ -163,6 +163,9 @@ public class SoltaTixTests : IDisposable
         Assert.Equal(ExitReason.Canceled, Assert.Single(exits));
         steps.cleanup();
         Assert.True(Directory.Exists(ExtractDir));
+        // The stopped archive would have unpacked the MSI after its one second.
+        Thread.Sleep(2000);
+        Assert.False(File.Exists(Path.Combine(ExtractDir, "Setup_Tormera.msi")));
         Directory.Delete(ExtractDir, true);
     }
 }
