@@ -64,6 +64,19 @@ public unsafe class CaptureCoreTests : IDisposable
         public void UnregisterDisturber() { }
     }
 
+    class FeaturelessMediator : ISubsystemMediator
+    {
+        public IFeature StreamRecorderWithTaggingFeature => null;
+        public IFeature StreamRecorderContinuousFeature => null;
+        public IFeature InternetVideoFeature => null;
+        public IFeature InternetAudioFeature => null;
+        public SiteMetadata SiteMetadata => null;
+        public IDomainRecognizer DomainRecognizer => null;
+        public bool StartItem(int metaWebId) => false;
+        public void DownloadAudioLink(AudioLinkParams linkParams) { }
+        public void ClearCache() { }
+    }
+
     [Fact]
     public void AllocateMemoryAlignsLargeBlocksAndRefusesBadSizes()
     {
@@ -181,6 +194,10 @@ public unsafe class CaptureCoreTests : IDisposable
         Assert.Equal(70, Tagging.VolumeLevel);
         Module1.SetMuted(core, false);
         Module1.SetVolumeLevel(core, 50);
+        Module1.AssignSubsystemMediatorRoot((fp*)At(12), new FeaturelessMediator());
+        Module1.SetMuted(core, true);
+        Assert.True(Module1.IsMuted(core));
+        Module1.SetMuted(core, false);
     }
 
     [Fact]
@@ -198,6 +215,8 @@ public unsafe class CaptureCoreTests : IDisposable
         Assert.True(Module1.IsRecording(core, 5) && Module1.IsHooking(core));
         Module1.CaptureSubtitles(core, true);
         Assert.True(((VideoHook)Engine.InternetVideoFeature.GetHookEngine().GetVideoHook()).IsCapturingSubtitles);
+        Module1.AssignSubsystemMediatorRoot((fp*)At(12), null);
+        Module1.CaptureSubtitles(core, false);
         Module1.ConfigRootTarget((eu*)At(440)).ActiveTagPollingBroken = true;
         Assert.True(Module1.IsActiveTagPollingBroken(core));
     }

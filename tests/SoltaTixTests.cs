@@ -87,7 +87,7 @@ public class SoltaTixTests : IDisposable
         var tvPlayer = new ViewDependentData(11, "2026");
         Assert.Equal(new[] { "Tormera Internet TV Player", "Tormera Internet TV Player", "Setup_TVPlayer.msi" }, new[] { tvPlayer.ProductName, tvPlayer.ShortcutName, tvPlayer.MsiFileName });
         Assert.EndsWith(@"Tormera\TVPlayer 2026", tvPlayer.DefaultInstallFolder);
-        Assert.Equal("Setup_MusicZoom.msi", new ViewDependentData(-1, "2026").MsiFileName);
+        Assert.Equal("Setup_MusicZoom.msi", new ViewDependentData(9, "2026").MsiFileName);
         Assert.Equal("Brush_installWizard_header_foreground_product_music", new ViewDependentData(8, "2026").ProductName_2_BrushResId);
     }
 

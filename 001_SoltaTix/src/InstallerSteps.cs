@@ -307,7 +307,10 @@ namespace SoltaTix {
                     }
                     tormeraIsReady = true;
                 }
-            });
+            }).ContinueWith(task => {
+                iceApp.logError("Error communicating with Tormera: " + task.Exception.InnerException.Message);
+                tormeraIsReady = true;
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
     }
 }

@@ -32,9 +32,9 @@ namespace SoltaTix
                 this.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             }
 
-            // The window has no title bar (WindowStyle None), so pressing the mouse anywhere drags
-            // it.
-            this.MouseDown += delegate(object sender, System.Windows.Input.MouseButtonEventArgs args) { DragMove(); };
+            // The window has no title bar (WindowStyle None), so pressing the left mouse button
+            // anywhere drags it.
+            this.MouseDown += delegate(object sender, System.Windows.Input.MouseButtonEventArgs args) { if(args.ChangedButton == System.Windows.Input.MouseButton.Left) DragMove(); };
             this.Loaded += ProgressDialog_Loaded;
 
             textAppName_1.Text = ViewDependentData.Instance.ProductName_Part1.ToUpper();

@@ -73,7 +73,7 @@ namespace SoltaTix {
 
         private static string getMsiFileName(int viewId) {
             switch((TormeraViewType)viewId) {
-                case TormeraViewType.Undefined:
+                case TormeraViewType.Universe:
                     return "Setup_MusicZoom.msi";
                 case TormeraViewType.MusicRecorder:
                     return "Setup_MusicRecorder.msi";

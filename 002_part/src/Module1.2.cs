@@ -238,9 +238,9 @@ internal static partial class Module1
 
     internal static unsafe void CaptureSubtitles(CCaptureCore* p, [MarshalAs(UnmanagedType.U1)] bool bCapture)
     {
-        // Each link of the chain is checked before the next is used. If any is null, the call does
-        // nothing. The mediator itself is not checked here.
-        if ((bjb(SubsystemMediatorRoot(p)).InternetVideoFeature != null) && (bjb(SubsystemMediatorRoot(p)).InternetVideoFeature.GetHookEngine() != null) && (bjb(SubsystemMediatorRoot(p)).InternetVideoFeature.GetHookEngine().GetVideoHook() != null))
+        // Each link of the chain, the mediator first, is checked before the next is used. If any is
+        // null, the call does nothing.
+        if (bjc(SubsystemMediatorRoot(p)) != null && (bjb(SubsystemMediatorRoot(p)).InternetVideoFeature != null) && (bjb(SubsystemMediatorRoot(p)).InternetVideoFeature.GetHookEngine() != null) && (bjb(SubsystemMediatorRoot(p)).InternetVideoFeature.GetHookEngine().GetVideoHook() != null))
         {
             bjb(SubsystemMediatorRoot(p)).InternetVideoFeature.GetHookEngine().GetVideoHook().CaptureSubtitles(bCapture);
         }

@@ -444,7 +444,10 @@ internal static partial class Module1
         // The flag at 241 selects which feature takes the global mute. The value is also passed to
         // cmd.
         global::MetaWebEx.IFeature feature = GetStreamRecorderFeature(@this, *((byte*)@this + 241) != 0);
-        feature.IsMuted = value;
+        if (feature != null)
+        {
+            feature.IsMuted = value;
+        }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]

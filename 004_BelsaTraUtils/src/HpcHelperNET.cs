@@ -29,7 +29,7 @@ namespace BelsaTra.Utils
         {
             if (!ScopedTraceNET.IsEnabled()) return;
 
-            m_counter.Stop();
+            m_counter?.Stop();
         }
         public static HighPerfCounterNET GetHpc(string name)
         {

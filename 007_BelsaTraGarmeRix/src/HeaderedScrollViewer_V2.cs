@@ -107,6 +107,7 @@ namespace BelsaTra.GarmeRix
 
         protected override void OnScrollChanged(ScrollChangedEventArgs e)
         {
+            base.OnScrollChanged(e);
             // Nothing is resized unless the template contains an element named PART_TheHeader.
             if (Template.FindName("PART_TheHeader", this) is FrameworkElement header)
             {

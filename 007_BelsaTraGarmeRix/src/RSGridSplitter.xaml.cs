@@ -130,10 +130,10 @@ namespace BelsaTra.GarmeRix
 			double elementAboveHeightDelta = MinHeightForElementAbove - elementAbove.ActualHeight;
 
 			// Take the shortfall of the element above from the element below, but never below its
-			// minimum. Height is the explicit value and may be NaN if never set.
-			if (MinHeightForElementBelow < (elementBelow.Height - elementAboveHeightDelta))
+			// minimum. ActualHeight is used because the explicit Height is NaN until set.
+			if (MinHeightForElementBelow < (elementBelow.ActualHeight - elementAboveHeightDelta))
 			{
-				elementBelow.Height -= elementAboveHeightDelta;
+				elementBelow.Height = elementBelow.ActualHeight - elementAboveHeightDelta;
 			}
 			else
 			{
@@ -165,7 +165,7 @@ namespace BelsaTra.GarmeRix
 			}
 			set 
 			{
-				for (int i = 0; i < this.splitterGrid.Children.Count; i++)
+				for (int i = this.splitterGrid.Children.Count - 1; i >= 0; i--)
 					this.splitterGrid.Children.RemoveAt(i);
 
 				this.splitterGrid.Children.Add(value);
