@@ -130,7 +130,7 @@ namespace BelsaTra.GarmeRix
 			double elementAboveHeightDelta = MinHeightForElementAbove - elementAbove.ActualHeight;
 
 			// Take the shortfall of the element above from the element below, but never below its
-			// minimum. ActualHeight is used because the explicit Height is NaN until set.
+			// minimum.
 			if (MinHeightForElementBelow < (elementBelow.ActualHeight - elementAboveHeightDelta))
 			{
 				elementBelow.Height = elementBelow.ActualHeight - elementAboveHeightDelta;
