@@ -18,14 +18,14 @@ using States = IPostProcessingQueue.CJob.eStates;
 // root, so neither is run here.
 public unsafe class CaptureCoreTests : IDisposable
 {
-    readonly CCaptureCore* core = Module1.NewCaptureCore();
+    readonly CCaptureCore* core = CaptureCoreNative.NewCaptureCore();
 
-    public void Dispose() => Module1.DeleteCaptureCore(core);
+    public void Dispose() => CaptureCoreNative.DeleteCaptureCore(core);
 
     byte* At(int offset) => (byte*)core + offset;
-    SubsystemMediator Engine => (SubsystemMediator)Module1.bjb((fp*)At(12));
+    SubsystemMediator Engine => (SubsystemMediator)CaptureCoreNative.bjb((fp*)At(12));
     Feature Tagging => (Feature)Engine.StreamRecorderWithTaggingFeature;
-    CaptureCoreManaged Items => Module1.bjh((fr*)At(420));
+    CaptureCoreManaged Items => CaptureCoreNative.bjh((fr*)At(420));
 
     static CaptureCoreTormeraItem Item(int id, CaptureCoreCategory category, bool isVideo = false)
     {
@@ -80,41 +80,41 @@ public unsafe class CaptureCoreTests : IDisposable
     [Fact]
     public void AllocateMemoryAlignsLargeBlocksAndRefusesBadSizes()
     {
-        Assert.True(Module1.AllocateMemory(0u, 8u, true) == null);
-        Assert.Throws<OverflowException>(() => { Module1.AllocateMemory(536870912u, 8u, false); });
-        Assert.Throws<OverflowException>(() => { Module1.AllocateMemory(1u, uint.MaxValue - 10u, true); });
-        void* aligned = Module1.AllocateMemory(2u, 4096u, true);
+        Assert.True(CaptureCoreNative.AllocateMemory(0u, 8u, true) == null);
+        Assert.Throws<OverflowException>(() => { CaptureCoreNative.AllocateMemory(536870912u, 8u, false); });
+        Assert.Throws<OverflowException>(() => { CaptureCoreNative.AllocateMemory(1u, uint.MaxValue - 10u, true); });
+        void* aligned = CaptureCoreNative.AllocateMemory(2u, 4096u, true);
         void* block = ((void**)aligned)[-1];
         Assert.Equal(0ul, (ulong)aligned % 32);
         Assert.InRange((ulong)aligned - (ulong)block, 4ul, 35ul);
-        Module1.@delete(block);
+        CaptureCoreNative.@delete(block);
     }
 
     [Fact]
     public void ConstructionLoadsTheEngineAndCreatesTheManagedParts()
     {
         Assert.NotNull(Engine);
-        Assert.NotNull(Module1.bif((fk*)At(248)));
-        Assert.NotNull(Module1.bik((fl*)At(236)));
+        Assert.NotNull(CaptureCoreNative.bif((fk*)At(248)));
+        Assert.NotNull(CaptureCoreNative.bik((fl*)At(236)));
         Assert.NotNull(Items);
-        Assert.NotNull(Module1.ConfigRootTarget((eu*)At(440)));
-        Assert.NotNull(Module1.GetAdaptiveStreamingJoiner(core));
-        Assert.NotNull(Module1.GetFingerprintService(core));
-        Assert.NotNull(Module1.PlaybackDeviceProviderRootTarget((ez*)At(408)));
-        Assert.NotNull(Module1.DriverCheckerRootTarget((fa*)At(412)));
-        Assert.NotNull(Module1.AsyncerRootTarget((fb*)At(416)));
-        Assert.True(Module1.IsAnyFeatureEnabled(core));
-        Assert.Equal("", new string(Module1.cjv((ATL.ak*)At(444))));
+        Assert.NotNull(CaptureCoreNative.ConfigRootTarget((eu*)At(440)));
+        Assert.NotNull(CaptureCoreNative.GetAdaptiveStreamingJoiner(core));
+        Assert.NotNull(CaptureCoreNative.GetFingerprintService(core));
+        Assert.NotNull(CaptureCoreNative.PlaybackDeviceProviderRootTarget((ez*)At(408)));
+        Assert.NotNull(CaptureCoreNative.DriverCheckerRootTarget((fa*)At(412)));
+        Assert.NotNull(CaptureCoreNative.AsyncerRootTarget((fb*)At(416)));
+        Assert.True(CaptureCoreNative.IsAnyFeatureEnabled(core));
+        Assert.Equal("", new string(CaptureCoreNative.cjv((ATL.ak*)At(444))));
     }
 
     public class EngineLessCore : MarshalByRefObject
     {
         public string Run()
         {
-            CCaptureCore* core = Module1.NewCaptureCore();
-            string result = string.Join(",", Module1.bjc((fp*)((byte*)core + 12)) == null, Module1.GetInternetFeature(core, true) == null,
-                Module1.GetVolumeLevel(core, true), Module1.IsRecording(core), Module1.GetAudioCore(core) == null, Module1.GetBrowsersUrlsMonitor(core) == null);
-            Module1.DeleteCaptureCore(core);
+            CCaptureCore* core = CaptureCoreNative.NewCaptureCore();
+            string result = string.Join(",", CaptureCoreNative.bjc((fp*)((byte*)core + 12)) == null, CaptureCoreNative.GetInternetFeature(core, true) == null,
+                CaptureCoreNative.GetVolumeLevel(core, true), CaptureCoreNative.IsRecording(core), CaptureCoreNative.GetAudioCore(core) == null, CaptureCoreNative.GetBrowsersUrlsMonitor(core) == null);
+            CaptureCoreNative.DeleteCaptureCore(core);
             return result;
         }
     }
@@ -143,11 +143,11 @@ public unsafe class CaptureCoreTests : IDisposable
     {
         var validator = new Validator();
         var queue = new PostProcessingQueue();
-        Module1.InitializeCaptureCore(core, validator, null, queue, (ITormeraManager*)0x1234);
-        Assert.Same(validator, Module1.FeaturesValidatorRootTarget((ex*)At(428)));
-        Assert.Same(queue, Module1.PostProcessingRootTarget((ey*)At(424)));
+        CaptureCoreNative.InitializeCaptureCore(core, validator, null, queue, (ITormeraManager*)0x1234);
+        Assert.Same(validator, CaptureCoreNative.FeaturesValidatorRootTarget((ex*)At(428)));
+        Assert.Same(queue, CaptureCoreNative.PostProcessingRootTarget((ey*)At(424)));
         Assert.Equal(0x1234L, (long)*(ITormeraManager**)At(24));
-        Module1.ShowRecordingLimitHint(core, Item(1, CaptureCoreCategory.CaptureCoreCategory_Music));
+        CaptureCoreNative.ShowRecordingLimitHint(core, Item(1, CaptureCoreCategory.CaptureCoreCategory_Music));
         Assert.Equal(new[] { "TormeraFeature_OndemandAudiosAddRecordingLimit False" }, validator.Calls);
     }
 
@@ -159,22 +159,22 @@ public unsafe class CaptureCoreTests : IDisposable
         video.IsMuted = true;
         video.VolumeLevel = 80;
         *At(449) = 1;
-        Module1.StopFeature(core, true);
+        CaptureCoreNative.StopFeature(core, true);
         Assert.False(video.IsStarted());
         Assert.False(video.IsMuted);
         Assert.Equal(50, video.VolumeLevel);
         Assert.Equal(0, *At(449));
-        Assert.Equal("", Module1.bik((fl*)At(236)).SessionPath);
+        Assert.Equal("", CaptureCoreNative.bik((fl*)At(236)).SessionPath);
     }
 
     [Fact]
     public void EssentialModeIsFinalizedOnceThroughTheCOMediator()
     {
         var mediator = new COMediator();
-        Module1.SetCOMediatorManaged(core, mediator);
+        CaptureCoreNative.SetCOMediatorManaged(core, mediator);
         *At(288) = 1;
-        Module1.FinalizeCapCoEssentialMode(core);
-        Module1.FinalizeCapCoEssentialMode(core);
+        CaptureCoreNative.FinalizeCapCoEssentialMode(core);
+        CaptureCoreNative.FinalizeCapCoEssentialMode(core);
         Assert.Equal(1, mediator.Finalized);
         Assert.Equal(0, *At(288));
     }
@@ -182,43 +182,43 @@ public unsafe class CaptureCoreTests : IDisposable
     [Fact]
     public void MuteAndVolumeGoToTheFeatureOrToTheGlobalSetting()
     {
-        Module1.SetMuted(core, false, true);
-        Module1.SetVolumeLevel(core, true, 30);
-        Assert.True(Module1.IsMuted(core, false));
-        Assert.False(Module1.IsMuted(core, true));
-        Assert.Equal(30, Module1.GetVolumeLevel(core, true));
-        Module1.SetMuted(core, true);
-        Module1.SetVolumeLevel(core, 70);
-        Assert.True(Module1.IsMuted(core) && Tagging.IsMuted);
-        Assert.Equal(70, Module1.GetVolumeLevel(core));
+        CaptureCoreNative.SetMuted(core, false, true);
+        CaptureCoreNative.SetVolumeLevel(core, true, 30);
+        Assert.True(CaptureCoreNative.IsMuted(core, false));
+        Assert.False(CaptureCoreNative.IsMuted(core, true));
+        Assert.Equal(30, CaptureCoreNative.GetVolumeLevel(core, true));
+        CaptureCoreNative.SetMuted(core, true);
+        CaptureCoreNative.SetVolumeLevel(core, 70);
+        Assert.True(CaptureCoreNative.IsMuted(core) && Tagging.IsMuted);
+        Assert.Equal(70, CaptureCoreNative.GetVolumeLevel(core));
         Assert.Equal(70, Tagging.VolumeLevel);
-        Module1.SetMuted(core, false);
-        Module1.SetVolumeLevel(core, 50);
-        Module1.AssignSubsystemMediatorRoot((fp*)At(12), new FeaturelessMediator());
-        Module1.SetMuted(core, true);
-        Assert.True(Module1.IsMuted(core));
-        Module1.SetMuted(core, false);
+        CaptureCoreNative.SetMuted(core, false);
+        CaptureCoreNative.SetVolumeLevel(core, 50);
+        CaptureCoreNative.AssignSubsystemMediatorRoot((fp*)At(12), new FeaturelessMediator());
+        CaptureCoreNative.SetMuted(core, true);
+        Assert.True(CaptureCoreNative.IsMuted(core));
+        CaptureCoreNative.SetMuted(core, false);
     }
 
     [Fact]
     public void StreamRecorderSettingsAndStateComeFromTheTaggingRecorder()
     {
         var speed = new MetaWebEx.RecordingSpeed();
-        Module1.SetHighSpeedHooking(core, true);
-        Module1.SetOptimizedForAudiobooks(core, true);
-        Module1.SetStudioQualityRecording(core, true);
-        Module1.SetCurrentRecordingSpeed(core, speed);
-        Assert.True(Module1.IsHighSpeedHooking(core) && Module1.IsOptimizedForAudiobooks(core) && Module1.IsStudioQualityRecording(core));
-        Assert.Same(speed, Module1.GetCurrentRecordingSpeed(core));
-        Assert.False(Module1.IsRecording(core));
+        CaptureCoreNative.SetHighSpeedHooking(core, true);
+        CaptureCoreNative.SetOptimizedForAudiobooks(core, true);
+        CaptureCoreNative.SetStudioQualityRecording(core, true);
+        CaptureCoreNative.SetCurrentRecordingSpeed(core, speed);
+        Assert.True(CaptureCoreNative.IsHighSpeedHooking(core) && CaptureCoreNative.IsOptimizedForAudiobooks(core) && CaptureCoreNative.IsStudioQualityRecording(core));
+        Assert.Same(speed, CaptureCoreNative.GetCurrentRecordingSpeed(core));
+        Assert.False(CaptureCoreNative.IsRecording(core));
         Tagging.Start();
-        Assert.True(Module1.IsRecording(core, 5) && Module1.IsHooking(core));
-        Module1.CaptureSubtitles(core, true);
+        Assert.True(CaptureCoreNative.IsRecording(core, 5) && CaptureCoreNative.IsHooking(core));
+        CaptureCoreNative.CaptureSubtitles(core, true);
         Assert.True(((VideoHook)Engine.InternetVideoFeature.GetHookEngine().GetVideoHook()).IsCapturingSubtitles);
-        Module1.AssignSubsystemMediatorRoot((fp*)At(12), null);
-        Module1.CaptureSubtitles(core, false);
-        Module1.ConfigRootTarget((eu*)At(440)).ActiveTagPollingBroken = true;
-        Assert.True(Module1.IsActiveTagPollingBroken(core));
+        CaptureCoreNative.AssignSubsystemMediatorRoot((fp*)At(12), null);
+        CaptureCoreNative.CaptureSubtitles(core, false);
+        CaptureCoreNative.ConfigRootTarget((eu*)At(440)).ActiveTagPollingBroken = true;
+        Assert.True(CaptureCoreNative.IsActiveTagPollingBroken(core));
     }
 
     [Fact]
@@ -226,45 +226,45 @@ public unsafe class CaptureCoreTests : IDisposable
     {
         int* s = stackalloc int[6];
         string[] texts = { "Artist", "Album", "Rock", "Episode", "Series", "Net" };
-        for (int i = 0; i < 6; i++) Module1.ConstructString((ATL.ag*)(s + i), texts[i]);
-        Module1.SetSessionTags(core, (ATL.ag*)s, (ATL.ag*)(s + 1), 2015, (ATL.ag*)(s + 2), 3, true);
-        Module1.SetSessionTagsActive(core, true);
+        for (int i = 0; i < 6; i++) CaptureCoreNative.ConstructString((ATL.ag*)(s + i), texts[i]);
+        CaptureCoreNative.SetSessionTags(core, (ATL.ag*)s, (ATL.ag*)(s + 1), 2015, (ATL.ag*)(s + 2), 3, true);
+        CaptureCoreNative.SetSessionTagsActive(core, true);
         SessionTags tags = Tagging.SessionTags;
         Assert.Equal("Artist Album 2015 Rock 3 True", string.Join(" ", tags.Artist, tags.Album, tags.Year, tags.Genre, tags.TrackNumber, tags.AutoIncrementTrackNumber));
         Assert.True(Tagging.SessionTagsActive);
-        Module1.SetVideoSessionTags(core, (ATL.ag*)(s + 3), (ATL.ag*)(s + 4), 0, (ATL.ag*)(s + 5), (ATL.ag*)s, (ATL.ag*)(s + 1));
-        TagsViewModel video = Module1.TagsRootTarget((er*)At(560));
+        CaptureCoreNative.SetVideoSessionTags(core, (ATL.ag*)(s + 3), (ATL.ag*)(s + 4), 0, (ATL.ag*)(s + 5), (ATL.ag*)s, (ATL.ag*)(s + 1));
+        TagsViewModel video = CaptureCoreNative.TagsRootTarget((er*)At(560));
         Assert.Equal("Episode Series 0 Net Album Artist", string.Join(" ", video.Title, video.TvShow, video.Year, video.TvNetworkName, video.Source, video.Lyrics));
         *At(448) = 1;
-        Module1.ResetSession(core);
-        Assert.Null(Module1.TagsRootTarget((er*)At(560)));
+        CaptureCoreNative.ResetSession(core);
+        Assert.Null(CaptureCoreNative.TagsRootTarget((er*)At(560)));
         Assert.Equal(0, *At(448));
-        Assert.False(Module1.bik((fl*)At(236)).IsSessionActive);
-        for (int i = 0; i < 6; i++) Module1.cjx((ATL.ag*)(s + i));
+        Assert.False(CaptureCoreNative.bik((fl*)At(236)).IsSessionActive);
+        for (int i = 0; i < 6; i++) CaptureCoreNative.cjx((ATL.ag*)(s + i));
     }
 
     [Fact]
     public void StartTormeraItemFollowsCategoryAndDownloadState()
     {
         var download = Item(1, CaptureCoreCategory.Download);
-        Assert.True(Module1.StartTormeraItem(core, download));
+        Assert.True(CaptureCoreNative.StartTormeraItem(core, download));
         Assert.Equal(States.eQueued, download.GetDownloadingStatus());
         var rerecord = Item(2, CaptureCoreCategory.Rerecord);
         rerecord.coreItem.ElapsedSeconds = 40;
-        Assert.True(Module1.StartTormeraItem(core, rerecord));
+        Assert.True(CaptureCoreNative.StartTormeraItem(core, rerecord));
         Assert.Equal(0, rerecord.coreItem.ElapsedSeconds);
-        Assert.True(Module1.StartTormeraItem(core, Item(3, CaptureCoreCategory.Record)));
+        Assert.True(CaptureCoreNative.StartTormeraItem(core, Item(3, CaptureCoreCategory.Record)));
         Assert.Equal(new[] { 1, 2, 3 }, Engine.StartedItems);
-        Assert.False(Module1.StartTormeraItem(core, Item(4, CaptureCoreCategory.CaptureCoreCategory_Music)));
+        Assert.False(CaptureCoreNative.StartTormeraItem(core, Item(4, CaptureCoreCategory.CaptureCoreCategory_Music)));
 
         var downloaded = Item(5, CaptureCoreCategory.Download);
         downloaded.SetDownloadingStatus(States.eDownloaded);
         downloaded.DownloadedFilePath = Path.GetTempFileName();
         downloaded.ExportFilePath = downloaded.DownloadedFilePath + ".export";
-        Assert.True(Module1.StartTormeraItem(core, downloaded));
+        Assert.True(CaptureCoreNative.StartTormeraItem(core, downloaded));
         Assert.True(File.Exists(downloaded.ExportFilePath));
         downloaded.DownloadedFilePath = "missing";
-        Assert.False(Module1.StartTormeraItem(core, downloaded));
+        Assert.False(CaptureCoreNative.StartTormeraItem(core, downloaded));
         Assert.Equal(3, Engine.StartedItems.Count);
     }
 
@@ -286,17 +286,17 @@ public unsafe class CaptureCoreTests : IDisposable
             settings.SetValue("AutoRecordRadio", 1);
             settings.SetValue("AutoRecordVideo", 1);
             settings.SetValue("AutoRecordMusicAudio", 0);
-            Assert.True(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Radio, false));
-            Assert.True(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Podcast, false));
-            Assert.True(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Music, true));
-            Assert.False(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Music, false));
-            Assert.False(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.Download, true));
+            Assert.True(CaptureCoreNative.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Radio, false));
+            Assert.True(CaptureCoreNative.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Podcast, false));
+            Assert.True(CaptureCoreNative.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Music, true));
+            Assert.False(CaptureCoreNative.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Music, false));
+            Assert.False(CaptureCoreNative.IsCategoryAutoRecordable(core, CaptureCoreCategory.Download, true));
             var music = Item(1, CaptureCoreCategory.CaptureCoreCategory_Music);
-            Assert.False(Module1.IsAutoRecordable(core, music));
+            Assert.False(CaptureCoreNative.IsAutoRecordable(core, music));
             music.mweItem.Attribs.IsAutoRecordable = true;
-            Assert.True(Module1.IsAutoRecordable(core, music));
+            Assert.True(CaptureCoreNative.IsAutoRecordable(core, music));
             settings.DeleteValue("AutoRecordRadio");
-            Assert.False(Module1.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Radio, false));
+            Assert.False(CaptureCoreNative.IsCategoryAutoRecordable(core, CaptureCoreCategory.CaptureCoreCategory_Radio, false));
         }
         finally
         {
@@ -314,36 +314,36 @@ public unsafe class CaptureCoreTests : IDisposable
     public void ShouldFinalizeDownloadOnSuccessOrOnACancelThatAsksForIt()
     {
         var item = Item(1, CaptureCoreCategory.Download);
-        Assert.True(Module1.ShouldFinalizeDownload(core, EOperationResult.OperationResult_CompletedSuccessfully, item));
-        Assert.False(Module1.ShouldFinalizeDownload(core, EOperationResult.OperationResult_Canceled, item));
+        Assert.True(CaptureCoreNative.ShouldFinalizeDownload(core, EOperationResult.OperationResult_CompletedSuccessfully, item));
+        Assert.False(CaptureCoreNative.ShouldFinalizeDownload(core, EOperationResult.OperationResult_Canceled, item));
         item.FinalizeIt = true;
-        Assert.True(Module1.ShouldFinalizeDownload(core, EOperationResult.OperationResult_Canceled, item));
-        Assert.False(Module1.ShouldFinalizeDownload(core, (EOperationResult)7, item));
+        Assert.True(CaptureCoreNative.ShouldFinalizeDownload(core, EOperationResult.OperationResult_Canceled, item));
+        Assert.False(CaptureCoreNative.ShouldFinalizeDownload(core, (EOperationResult)7, item));
     }
 
     [Fact]
     public void IsDownloadCancelNeededUnlessTheItemIsEditedOrDescribed()
     {
         var item = Item(1, CaptureCoreCategory.Download);
-        Module1.OnNewItem(core, item);
-        Assert.True(Module1.IsDownloadCancelNeeded(core, 2));
-        Assert.True(Module1.IsDownloadCancelNeeded(core, 1));
+        CaptureCoreNative.OnNewItem(core, item);
+        Assert.True(CaptureCoreNative.IsDownloadCancelNeeded(core, 2));
+        Assert.True(CaptureCoreNative.IsDownloadCancelNeeded(core, 1));
         item.coreItem.HasUserDescription = true;
-        Assert.False(Module1.IsDownloadCancelNeeded(core, 1));
+        Assert.False(CaptureCoreNative.IsDownloadCancelNeeded(core, 1));
         item.coreItem.HasUserDescription = false;
         item.coreItem.IsEditMode = true;
-        Assert.False(Module1.IsDownloadCancelNeeded(core, 1));
+        Assert.False(CaptureCoreNative.IsDownloadCancelNeeded(core, 1));
     }
 
     [Fact]
     public void IsUrlAvailableOnlyForAudioWithAUrl()
     {
         var item = Item(1, CaptureCoreCategory.Download);
-        Assert.False(Module1.IsUrlAvailable(core, item));
+        Assert.False(CaptureCoreNative.IsUrlAvailable(core, item));
         item.coreItem.DownloadUrl = "http://localhost/a.mp3";
-        Assert.True(Module1.IsUrlAvailable(core, item));
+        Assert.True(CaptureCoreNative.IsUrlAvailable(core, item));
         item.coreItem.IsVideo = true;
-        Assert.False(Module1.IsUrlAvailable(core, item));
+        Assert.False(CaptureCoreNative.IsUrlAvailable(core, item));
     }
 
     [Fact]
@@ -351,61 +351,61 @@ public unsafe class CaptureCoreTests : IDisposable
     {
         var item = Item(1, CaptureCoreCategory.Download);
         var mweItem = new MetaWebEx.Item { UrlNeedsResolving = true };
-        Assert.True(Module1.SoftCast(core, mweItem, item));
+        Assert.True(CaptureCoreNative.SoftCast(core, mweItem, item));
         Assert.True(item.coreItem.UrlNeedsResolving);
         mweItem.AlternativeQualityFormatList.Add(new AlternativeQualityFormat());
-        Assert.False(Module1.SoftCast(core, mweItem, item));
-        Assert.False(Module1.SoftCast(core, new MetaWebEx.Item { IsVideo = true, UrlNeedsResolving = true }, item));
+        Assert.False(CaptureCoreNative.SoftCast(core, mweItem, item));
+        Assert.False(CaptureCoreNative.SoftCast(core, new MetaWebEx.Item { IsVideo = true, UrlNeedsResolving = true }, item));
     }
 
     [Fact]
     public void NewItemsAndProgressReportsCountForEnabledFeatures()
     {
         var audio = Item(1, CaptureCoreCategory.Record);
-        Module1.OnNewDetectedItem(core, Item(2, CaptureCoreCategory.Record, true));
-        Assert.False(Module1.IsAnyItemNew(core));
-        Module1.OnNewItem(core, audio);
-        Module1.OnProgressTimeReport(core, 1, 42);
+        CaptureCoreNative.OnNewDetectedItem(core, Item(2, CaptureCoreCategory.Record, true));
+        Assert.False(CaptureCoreNative.IsAnyItemNew(core));
+        CaptureCoreNative.OnNewItem(core, audio);
+        CaptureCoreNative.OnProgressTimeReport(core, 1, 42);
         Assert.Equal(42, audio.coreItem.ElapsedSeconds);
-        Assert.True(Module1.IsAnyItemNew(core));
+        Assert.True(CaptureCoreNative.IsAnyItemNew(core));
         *At(328) = 0;
-        Assert.False(Module1.IsAnyItemNew(core));
+        Assert.False(CaptureCoreNative.IsAnyItemNew(core));
     }
 
     [Fact]
     public void StreamingProcessNoticesReachTheItemsSide()
     {
         var info = new IMetaWebExListener.StreamingProcessInfo { ProcessId = 7, MainProcessName = "chrome.exe" };
-        Module1.OnStreamingProcessCreated(core, info);
+        CaptureCoreNative.OnStreamingProcessCreated(core, info);
         Assert.Equal("7 chrome.exe", string.Join(" ", Items.StreamingProcesses.Select(p => p.ProcessId + " " + p.MainProcessName)));
-        Module1.OnStreamingProcessDestroyed(core, info);
+        CaptureCoreNative.OnStreamingProcessDestroyed(core, info);
         Assert.Empty(Items.StreamingProcesses);
     }
 
     [Fact]
     public void SiteDataComesFromTheEngine()
     {
-        Assert.Same(Engine.SiteMetadata.VideoSiteHints, Module1.GetSiteHints(core, true));
-        Assert.Same(Engine.SiteMetadata.AudioSiteHints, Module1.GetSiteHints(core, false));
-        Assert.Same(Engine.SiteMetadata.WebLinks, Module1.GetMediaMarketUrls(core));
-        Assert.Same(Engine.DomainRecognizer, Module1.GetDomainRecognizer(core));
+        Assert.Same(Engine.SiteMetadata.VideoSiteHints, CaptureCoreNative.GetSiteHints(core, true));
+        Assert.Same(Engine.SiteMetadata.AudioSiteHints, CaptureCoreNative.GetSiteHints(core, false));
+        Assert.Same(Engine.SiteMetadata.WebLinks, CaptureCoreNative.GetMediaMarketUrls(core));
+        Assert.Same(Engine.DomainRecognizer, CaptureCoreNative.GetDomainRecognizer(core));
         var hint = new SiteHint();
-        Assert.Null(Module1.FindSiteHintBrowser(core, hint, "chrome.exe"));
+        Assert.Null(CaptureCoreNative.FindSiteHintBrowser(core, hint, "chrome.exe"));
         hint.Browsers.Add(new SiteHintBrowser { Id = "Firefox" });
         hint.Browsers.Add(new SiteHintBrowser { Id = "Chrome" });
-        Assert.Same(hint.Browsers[1], Module1.FindSiteHintBrowser(core, hint, "C:\\Apps\\CHROME.exe"));
-        Assert.Null(Module1.FindSiteHintBrowser(core, hint, "opera.exe"));
+        Assert.Same(hint.Browsers[1], CaptureCoreNative.FindSiteHintBrowser(core, hint, "C:\\Apps\\CHROME.exe"));
+        Assert.Null(CaptureCoreNative.FindSiteHintBrowser(core, hint, "opera.exe"));
     }
 
     [Fact]
     public void MonitorsRecorderResolutionManagerAndAudioCoreAreLoadedAnew()
     {
-        Assert.IsType<BrowsersUrlsMonitor>(Module1.GetBrowsersUrlsMonitor(core));
-        Assert.IsType<OpenedSourcesMonitor>(Module1.GetOpenedSourcesMonitor(core));
-        Assert.IsType<UrlListRecorder>(Module1.GetUrlListRecorder(core));
-        Assert.IsType<DisplayResolutionManager>(Module1.GetDisplayResolutionManager(core));
-        Assert.IsType<AudioCore>(Module1.GetAudioCore(core));
-        Assert.NotSame(Module1.GetAudioCore(core), Module1.GetAudioCore(core));
+        Assert.IsType<BrowsersUrlsMonitor>(CaptureCoreNative.GetBrowsersUrlsMonitor(core));
+        Assert.IsType<OpenedSourcesMonitor>(CaptureCoreNative.GetOpenedSourcesMonitor(core));
+        Assert.IsType<UrlListRecorder>(CaptureCoreNative.GetUrlListRecorder(core));
+        Assert.IsType<DisplayResolutionManager>(CaptureCoreNative.GetDisplayResolutionManager(core));
+        Assert.IsType<AudioCore>(CaptureCoreNative.GetAudioCore(core));
+        Assert.NotSame(CaptureCoreNative.GetAudioCore(core), CaptureCoreNative.GetAudioCore(core));
     }
 
     [Fact]
@@ -414,22 +414,22 @@ public unsafe class CaptureCoreTests : IDisposable
         var inner = (CCaptureCore*)At(4);
         DialogAPI dialogs = DialogAPI.Instance;
         int prompts = dialogs.ShownPrompts.Count;
-        Module1.OnCaptureSuccessfullyFinished(inner);
+        CaptureCoreNative.OnCaptureSuccessfullyFinished(inner);
         Assert.Equal(Capture.FeatureState.Succeeded, Items.featureStates.ScreenCaptureFeatureState);
-        Module1.OnCaptureFinished(inner);
+        CaptureCoreNative.OnCaptureFinished(inner);
         Assert.Equal(Capture.FeatureState.Finished, Items.featureStates.ScreenCaptureFeatureState);
-        Module1.DisableMiniPlayer2OnFinished(inner, false);
+        CaptureCoreNative.DisableMiniPlayer2OnFinished(inner, false);
         Assert.Equal(Capture.FeatureState.Disabled, Items.featureStates.ScreenCaptureFeatureState);
         Assert.Equal(prompts, dialogs.ShownPrompts.Count);
-        Module1.DisableMiniPlayer2OnFinished(inner, true);
+        CaptureCoreNative.DisableMiniPlayer2OnFinished(inner, true);
         Assert.Equal(prompts + 1, dialogs.ShownPrompts.Count);
         Assert.DoesNotContain(EnumTormeraFeatures.ScreenCaptureTimeLimit, dialogs.UnavailableFeatures);
         dialogs.BuyNowTakenAnswer = true;
-        Module1.DisableMiniPlayer2OnFinished(inner, true);
+        CaptureCoreNative.DisableMiniPlayer2OnFinished(inner, true);
         dialogs.BuyNowTakenAnswer = false;
         Assert.Contains(EnumTormeraFeatures.ScreenCaptureTimeLimit, dialogs.UnavailableFeatures);
         *At(449) = 1;
-        Module1.DisableMiniPlayer2OnFinished(inner, true);
+        CaptureCoreNative.DisableMiniPlayer2OnFinished(inner, true);
         Assert.Equal(prompts + 2, dialogs.ShownPrompts.Count);
     }
 
@@ -440,8 +440,8 @@ public unsafe class CaptureCoreTests : IDisposable
         var ui = new Thread(() => { _ = UIDispatcher.Dispatcher; ready.Set(); Dispatcher.Run(); });
         ui.Start();
         ready.Wait();
-        CaptureCoreAsyncer asyncer = Module1.AsyncerRootTarget((fb*)At(416));
-        Module1.OnNewItem(core, Item(1, CaptureCoreCategory.Download));
+        CaptureCoreAsyncer asyncer = CaptureCoreNative.AsyncerRootTarget((fb*)At(416));
+        CaptureCoreNative.OnNewItem(core, Item(1, CaptureCoreCategory.Download));
         DialogAPI.Instance.BuyNowTakenAnswer = true;
         asyncer.OnItemLimitReached(Item(2, CaptureCoreCategory.CaptureCoreCategory_TV));
         asyncer.RemoveDownload(1, 20u);
@@ -456,19 +456,19 @@ public unsafe class CaptureCoreTests : IDisposable
     [Fact]
     public void IsWindowIncludedLooksUpTheWindowList()
     {
-        Assert.False(Module1.IsWindowIncluded(core, (HWND__*)0x10));
+        Assert.False(CaptureCoreNative.IsWindowIncluded(core, (HWND__*)0x10));
         int* list = (int*)At(512);
         list[0] = 2;
         list[1] = 0x20;
         list[2] = 0x10;
-        Assert.True(Module1.IsWindowIncluded(core, (HWND__*)0x10));
-        Assert.False(Module1.IsWindowIncluded(core, (HWND__*)0x30));
+        Assert.True(CaptureCoreNative.IsWindowIncluded(core, (HWND__*)0x10));
+        Assert.False(CaptureCoreNative.IsWindowIncluded(core, (HWND__*)0x30));
     }
 
     [Fact]
     public void TheJoinerJoinsThePartsOfTheItemItLastStarted()
     {
-        IAdaptiveStreamingJoiner joiner = Module1.GetAdaptiveStreamingJoiner(core);
+        IAdaptiveStreamingJoiner joiner = CaptureCoreNative.GetAdaptiveStreamingJoiner(core);
         var item = Item(1, CaptureCoreCategory.Record);
         Assert.False(joiner.startJoin(item));
         string dir = Path.Combine(Path.GetTempPath(), "join-" + Guid.NewGuid().ToString("N"));

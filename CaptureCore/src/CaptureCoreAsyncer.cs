@@ -34,7 +34,7 @@ internal partial class CaptureCoreAsyncer
         // The native pointer may be null, in which case the notice is dropped.
         if (m_pCaptureCore != null)
         {
-            Module1.ShowRecordingLimitHint(m_pCaptureCore, item);
+            CaptureCoreNative.ShowRecordingLimitHint(m_pCaptureCore, item);
         }
     }
 }

@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 
-// The native classes of the capture core as opaque layouts of the 32-bit build: Module1 reaches
-// their fields by byte offset, so only the size of each layout matters here.
+// The native classes of the capture core as opaque layouts of the 32-bit build: CaptureCoreNative
+// reaches their fields by byte offset, so only the size of each layout matters here.
 
 /// <summary>
 /// The capture core. Fields by offset: 12 subsystem mediator root, 24 ITormeraManager*, 236 session

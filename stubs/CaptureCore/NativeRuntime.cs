@@ -52,7 +52,7 @@ namespace std
 
 internal struct HWND__ { }
 
-internal static partial class Module1
+internal static partial class CaptureCoreNative
 {
     /// <summary>
     /// operator new: null when the memory cannot be had.

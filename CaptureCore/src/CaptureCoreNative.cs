@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using Microsoft.Win32;
 
-internal static partial class Module1
+internal static partial class CaptureCoreNative
 {
     /// <summary>
     /// Nothing to release for this type.

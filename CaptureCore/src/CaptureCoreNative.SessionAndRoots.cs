@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-internal static partial class Module1
+internal static partial class CaptureCoreNative
 {
     static unsafe fp* SubsystemMediatorRoot(CCaptureCore* p)
     {
