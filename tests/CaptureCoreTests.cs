@@ -23,9 +23,9 @@ public unsafe class CaptureCoreTests : IDisposable
     public void Dispose() => CaptureCoreNative.DeleteCaptureCore(core);
 
     byte* At(int offset) => (byte*)core + offset;
-    SubsystemMediator Engine => (SubsystemMediator)CaptureCoreNative.bjb((fp*)At(12));
+    SubsystemMediator Engine => (SubsystemMediator)CaptureCoreNative.SubsystemMediatorRootTarget((fp*)At(12));
     Feature Tagging => (Feature)Engine.StreamRecorderWithTaggingFeature;
-    CaptureCoreManaged Items => CaptureCoreNative.bjh((fr*)At(420));
+    CaptureCoreManaged Items => CaptureCoreNative.ItemsRootTarget((fr*)At(420));
 
     static CaptureCoreTormeraItem Item(int id, CaptureCoreCategory category, bool isVideo = false)
     {
@@ -94,8 +94,8 @@ public unsafe class CaptureCoreTests : IDisposable
     public void ConstructionLoadsTheEngineAndCreatesTheManagedParts()
     {
         Assert.NotNull(Engine);
-        Assert.NotNull(CaptureCoreNative.bif((fk*)At(248)));
-        Assert.NotNull(CaptureCoreNative.bik((fl*)At(236)));
+        Assert.NotNull(CaptureCoreNative.FeatureLimitsRootTarget((fk*)At(248)));
+        Assert.NotNull(CaptureCoreNative.SessionFolderManagerRootTarget((fl*)At(236)));
         Assert.NotNull(Items);
         Assert.NotNull(CaptureCoreNative.ConfigRootTarget((eu*)At(440)));
         Assert.NotNull(CaptureCoreNative.GetAdaptiveStreamingJoiner(core));
@@ -104,7 +104,7 @@ public unsafe class CaptureCoreTests : IDisposable
         Assert.NotNull(CaptureCoreNative.DriverCheckerRootTarget((fa*)At(412)));
         Assert.NotNull(CaptureCoreNative.AsyncerRootTarget((fb*)At(416)));
         Assert.True(CaptureCoreNative.IsAnyFeatureEnabled(core));
-        Assert.Equal("", new string(CaptureCoreNative.cjv((ATL.ak*)At(444))));
+        Assert.Equal("", new string(CaptureCoreNative.GetString((ATL.ak*)At(444))));
     }
 
     public class EngineLessCore : MarshalByRefObject
@@ -112,7 +112,7 @@ public unsafe class CaptureCoreTests : IDisposable
         public string Run()
         {
             CCaptureCore* core = CaptureCoreNative.NewCaptureCore();
-            string result = string.Join(",", CaptureCoreNative.bjc((fp*)((byte*)core + 12)) == null, CaptureCoreNative.GetInternetFeature(core, true) == null,
+            string result = string.Join(",", CaptureCoreNative.SubsystemMediatorRootValue((fp*)((byte*)core + 12)) == null, CaptureCoreNative.GetInternetFeature(core, true) == null,
                 CaptureCoreNative.GetVolumeLevel(core, true), CaptureCoreNative.IsRecording(core), CaptureCoreNative.GetAudioCore(core) == null, CaptureCoreNative.GetBrowsersUrlsMonitor(core) == null);
             CaptureCoreNative.DeleteCaptureCore(core);
             return result;
@@ -164,7 +164,7 @@ public unsafe class CaptureCoreTests : IDisposable
         Assert.False(video.IsMuted);
         Assert.Equal(50, video.VolumeLevel);
         Assert.Equal(0, *At(449));
-        Assert.Equal("", CaptureCoreNative.bik((fl*)At(236)).SessionPath);
+        Assert.Equal("", CaptureCoreNative.SessionFolderManagerRootTarget((fl*)At(236)).SessionPath);
     }
 
     [Fact]
@@ -239,8 +239,8 @@ public unsafe class CaptureCoreTests : IDisposable
         CaptureCoreNative.ResetSession(core);
         Assert.Null(CaptureCoreNative.TagsRootTarget((er*)At(560)));
         Assert.Equal(0, *At(448));
-        Assert.False(CaptureCoreNative.bik((fl*)At(236)).IsSessionActive);
-        for (int i = 0; i < 6; i++) CaptureCoreNative.cjx((ATL.ag*)(s + i));
+        Assert.False(CaptureCoreNative.SessionFolderManagerRootTarget((fl*)At(236)).IsSessionActive);
+        for (int i = 0; i < 6; i++) CaptureCoreNative.DestroyString((ATL.ag*)(s + i));
     }
 
     [Fact]

@@ -53,18 +53,18 @@ internal static partial class CaptureCoreNative
     {
         // With no mediator the tags are silently dropped. The same guard applies to
         // SetSessionTagsActive and to both Get...Feature methods, which return null.
-        if (bjc(SubsystemMediatorRoot(p)) != null)
+        if (SubsystemMediatorRootValue(SubsystemMediatorRoot(p)) != null)
         {
             // A new SessionTags object is built on every call, so fields not passed here are not
             // carried over from an earlier call.
             MetaWebEx.SessionTags tags = new MetaWebEx.SessionTags();
-            tags.Artist = new string(cjv((ATL.ak*)artist));
-            tags.Album = new string(cjv((ATL.ak*)album));
+            tags.Artist = new string(GetString((ATL.ak*)artist));
+            tags.Album = new string(GetString((ATL.ak*)album));
             tags.Year = year;
-            tags.Genre = new string(cjv((ATL.ak*)genre));
+            tags.Genre = new string(GetString((ATL.ak*)genre));
             tags.TrackNumber = trackNumber;
             tags.AutoIncrementTrackNumber = autoIncrementTrackNumber;
-            ((MetaWebEx.IStreamRecorderFeature)bjb(SubsystemMediatorRoot(p)).StreamRecorderWithTaggingFeature).SetSessionTags(tags);
+            ((MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget(SubsystemMediatorRoot(p)).StreamRecorderWithTaggingFeature).SetSessionTags(tags);
         }
     }
 
@@ -73,22 +73,22 @@ internal static partial class CaptureCoreNative
         // Each call replaces the tags view model with a fresh one, so any field not set below
         // starts at its default. Unlike the audio tags, this does not require a mediator.
         AssignTagsRoot(SessionTagVideoTitlesRoot(p), new ManagedInterfaces.TagsViewModel());
-        TagsRootTarget(SessionTagVideoTitlesRoot(p)).Title = new string(cjv((ATL.ak*)episode));
-        TagsRootTarget(SessionTagVideoTitlesRoot(p)).TvShow = new string(cjv((ATL.ak*)series));
+        TagsRootTarget(SessionTagVideoTitlesRoot(p)).Title = new string(GetString((ATL.ak*)episode));
+        TagsRootTarget(SessionTagVideoTitlesRoot(p)).TvShow = new string(GetString((ATL.ak*)series));
         // Year is stored as text; for example 2015 becomes "2015". Zero becomes "0", not an empty
         // string.
         TagsRootTarget(SessionTagVideoTitlesRoot(p)).Year = Convert.ToString(year);
-        TagsRootTarget(SessionTagVideoTitlesRoot(p)).TvNetworkName = new string(cjv((ATL.ak*)tvNetworkName));
-        TagsRootTarget(SessionTagVideoTitlesRoot(p)).Source = new string(cjv((ATL.ak*)source));
+        TagsRootTarget(SessionTagVideoTitlesRoot(p)).TvNetworkName = new string(GetString((ATL.ak*)tvNetworkName));
+        TagsRootTarget(SessionTagVideoTitlesRoot(p)).Source = new string(GetString((ATL.ak*)source));
         // The description is stored in the Lyrics field.
-        TagsRootTarget(SessionTagVideoTitlesRoot(p)).Lyrics = new string(cjv((ATL.ak*)description));
+        TagsRootTarget(SessionTagVideoTitlesRoot(p)).Lyrics = new string(GetString((ATL.ak*)description));
     }
 
     internal static unsafe void SetSessionTagsActive(CCaptureCore* p, [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        if (bjc(SubsystemMediatorRoot(p)) != null)
+        if (SubsystemMediatorRootValue(SubsystemMediatorRoot(p)) != null)
         {
-            ((MetaWebEx.IStreamRecorderFeature)bjb(SubsystemMediatorRoot(p)).StreamRecorderWithTaggingFeature).SetSessionTagsActive(value);
+            ((MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget(SubsystemMediatorRoot(p)).StreamRecorderWithTaggingFeature).SetSessionTagsActive(value);
         }
     }
 
@@ -104,7 +104,7 @@ internal static partial class CaptureCoreNative
     internal static unsafe bool IsWow64RestrictionActive(CCaptureCore* p)
     {
         // The restriction check runs only for a WOW64 process on a system before Windows 10.
-        // Everywhere else the answer is false without consulting ckz..ckw.
+        // Everywhere else the answer is false without looking for 64-bit browsers.
         if (IsWow64App() && false == isWin10OrLater())
         {
             return AnyWow64RestrictionApplies(p);
@@ -117,7 +117,7 @@ internal static partial class CaptureCoreNative
     {
         // Any one of the four checks is enough. They short-circuit left to right, so later checks
         // are skipped once one returns true.
-        return (ckz() || cky() || ckx() || ckw()) ? true : false;
+        return (IsChrome64BitRunning() || IsFirefox64BitRunning() || IsInternetExplorer64BitRunning() || IsOpera64BitRunning()) ? true : false;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -135,18 +135,18 @@ internal static partial class CaptureCoreNative
         {
             case CaptureCoreCategory.CaptureCoreCategory_Music:
                 {
-                    // Music video shares ckv with TV and Podcast, while music audio uses cku.
-                    // Changing ckv affects all three.
-                    return isVideo ? ckv() : cku();
+                    // Music video shares the video setting with TV and Podcast, while music audio
+                    // has its own. Changing the video setting affects all three.
+                    return isVideo ? IsAutoRecordVideoOn() : IsAutoRecordMusicAudioOn();
                 }
             case CaptureCoreCategory.CaptureCoreCategory_Radio:
                 {
-                    return ckt();
+                    return IsAutoRecordRadioOn();
                 }
             case CaptureCoreCategory.CaptureCoreCategory_TV:
             case CaptureCoreCategory.CaptureCoreCategory_Podcast:
                 {
-                    return ckv();
+                    return IsAutoRecordVideoOn();
                 }
             default:
                 {
@@ -171,7 +171,7 @@ internal static partial class CaptureCoreNative
                     {
                         // The return value is discarded; the call is made only for what
                         // GetDownloadSizeLimit does itself.
-                        bif(FeatureLimitsRoot(p)).GetDownloadSizeLimit(true, true);
+                        FeatureLimitsRootTarget(FeatureLimitsRoot(p)).GetDownloadSizeLimit(true, true);
                     }
                     break;
                 }
@@ -211,17 +211,17 @@ internal static partial class CaptureCoreNative
 
     internal static unsafe void SetSiteHintSourceKey(CCaptureCore* p, ATL.ag* siteHintSourceKey)
     {
-        // The capture object is not used. The key goes straight to cjx.
-        cjx(siteHintSourceKey);
+        // The capture object is not used. The key goes straight to DestroyString.
+        DestroyString(siteHintSourceKey);
     }
 
     internal static unsafe MetaWebEx.IFeature GetInternetFeature(CCaptureCore* p, [MarshalAs(UnmanagedType.U1)] bool isVideo)
     {
-        if (bjc(SubsystemMediatorRoot(p)) == null)
+        if (SubsystemMediatorRootValue(SubsystemMediatorRoot(p)) == null)
         {
             return null;
         }
-        return isVideo ? bjb(SubsystemMediatorRoot(p)).InternetVideoFeature : bjb(SubsystemMediatorRoot(p)).InternetAudioFeature;
+        return isVideo ? SubsystemMediatorRootTarget(SubsystemMediatorRoot(p)).InternetVideoFeature : SubsystemMediatorRootTarget(SubsystemMediatorRoot(p)).InternetAudioFeature;
     }
 
     /// <summary>
@@ -229,20 +229,20 @@ internal static partial class CaptureCoreNative
     /// </summary>
     internal static unsafe MetaWebEx.IFeature GetStreamRecorderFeature(CCaptureCore* p, [MarshalAs(UnmanagedType.U1)] bool isContinuous)
     {
-        if (bjc(SubsystemMediatorRoot(p)) == null)
+        if (SubsystemMediatorRootValue(SubsystemMediatorRoot(p)) == null)
         {
             return null;
         }
-        return isContinuous ? bjb(SubsystemMediatorRoot(p)).StreamRecorderContinuousFeature : bjb(SubsystemMediatorRoot(p)).StreamRecorderWithTaggingFeature;
+        return isContinuous ? SubsystemMediatorRootTarget(SubsystemMediatorRoot(p)).StreamRecorderContinuousFeature : SubsystemMediatorRootTarget(SubsystemMediatorRoot(p)).StreamRecorderWithTaggingFeature;
     }
 
     internal static unsafe void CaptureSubtitles(CCaptureCore* p, [MarshalAs(UnmanagedType.U1)] bool bCapture)
     {
         // Each link of the chain, the mediator first, is checked before the next is used. If any is
         // null, the call does nothing.
-        if (bjc(SubsystemMediatorRoot(p)) != null && (bjb(SubsystemMediatorRoot(p)).InternetVideoFeature != null) && (bjb(SubsystemMediatorRoot(p)).InternetVideoFeature.GetHookEngine() != null) && (bjb(SubsystemMediatorRoot(p)).InternetVideoFeature.GetHookEngine().GetVideoHook() != null))
+        if (SubsystemMediatorRootValue(SubsystemMediatorRoot(p)) != null && (SubsystemMediatorRootTarget(SubsystemMediatorRoot(p)).InternetVideoFeature != null) && (SubsystemMediatorRootTarget(SubsystemMediatorRoot(p)).InternetVideoFeature.GetHookEngine() != null) && (SubsystemMediatorRootTarget(SubsystemMediatorRoot(p)).InternetVideoFeature.GetHookEngine().GetVideoHook() != null))
         {
-            bjb(SubsystemMediatorRoot(p)).InternetVideoFeature.GetHookEngine().GetVideoHook().CaptureSubtitles(bCapture);
+            SubsystemMediatorRootTarget(SubsystemMediatorRoot(p)).InternetVideoFeature.GetHookEngine().GetVideoHook().CaptureSubtitles(bCapture);
         }
     }
 
@@ -266,12 +266,12 @@ internal static partial class CaptureCoreNative
 
     internal static unsafe void ResetSession(CCaptureCore* p)
     {
-        // cna runs first, and the path is read afterwards. The session folder manager therefore
-        // receives the path as cna leaves it, not the previous session's value.
-        cna(LastRecordAttributePath(p));
+        // The path is emptied first and read afterwards. The session folder manager therefore
+        // receives the emptied path, not the previous session's value.
+        EmptyString(LastRecordAttributePath(p));
         *CancelDownloadFlag(p) = 0;
         *EngineProFlag(p) = 0;
-        bik(SessionFolderManagerRoot(p)).SetSessionInfo(new string(cjv(LastRecordAttributePath(p))), false);
+        SessionFolderManagerRootTarget(SessionFolderManagerRoot(p)).SetSessionInfo(new string(GetString(LastRecordAttributePath(p))), false);
         // These lines clear only the targets. The handles stay allocated, so the slots remain
         // usable by later Assign calls without a fresh Init.
         AssignSiteHintRoot(SiteHintRoot(p), null);
@@ -793,7 +793,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe MetaWebEx.ISubsystemMediator bjb(fp* p)
+    internal static unsafe MetaWebEx.ISubsystemMediator SubsystemMediatorRootTarget(fp* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -801,7 +801,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe MetaWebEx.ISubsystemMediator bjc(fp* p)
+    internal static unsafe MetaWebEx.ISubsystemMediator SubsystemMediatorRootValue(fp* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -837,7 +837,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CaptureCore.FeatureLimits bif(fk* p)
+    internal static unsafe CaptureCore.FeatureLimits FeatureLimitsRootTarget(fk* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -873,7 +873,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CaptureCore.SessionFolderManager bik(fl* p)
+    internal static unsafe CaptureCore.SessionFolderManager SessionFolderManagerRootTarget(fl* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -909,7 +909,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CaptureCore.CaptureCoreManaged bjh(fr* p)
+    internal static unsafe CaptureCore.CaptureCoreManaged ItemsRootTarget(fr* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;

@@ -33,7 +33,7 @@ internal static partial class CaptureCoreNative
         // the limit is 536870911, so a _Count of 536870912 takes this branch.
         if (uint.MaxValue / _Sz < _Count)
         {
-            cjt();
+            ThrowBadArrayNewLength();
         }
         uint bytes = _Count * _Sz;
         // Aligned path for blocks of 4096 bytes or more. It pads by 35 bytes: 31 to round up to a
@@ -46,7 +46,7 @@ internal static partial class CaptureCoreNative
             // original, which is how the wrap is caught here.
             if (paddedBytes <= bytes)
             {
-                cjt();
+                ThrowBadArrayNewLength();
             }
             void* block = @new(paddedBytes);
             if (block == null)
@@ -75,7 +75,7 @@ internal static partial class CaptureCoreNative
     {
         if (*(int*)@this != 0)
         {
-            axs(*(int*)@this);
+            ReleaseCountedBase(*(int*)@this);
         }
     }
 
@@ -90,7 +90,7 @@ internal static partial class CaptureCoreNative
 
     internal static unsafe void DestroyFormatString(global::CFormatString* @this)
     {
-        cjx((global::ATL.ag*)@this);
+        DestroyString((global::ATL.ag*)@this);
     }
 
     [SecuritySafeCritical]
@@ -174,7 +174,7 @@ internal static partial class CaptureCoreNative
         AssignLicenseManagerRoot((ew*)((byte*)@this + 432), licenseManager);
         AssignPostProcessingRoot((ey*)((byte*)@this + 424), postProcessingQueue);
         *(global::ITormeraManager**)((byte*)@this + 24) = pTormeraManager;
-        bif((fk*)((byte*)@this + 248)).Init(FeaturesValidatorRootTarget((ex*)((byte*)@this + 428)));
+        FeatureLimitsRootTarget((fk*)((byte*)@this + 248)).Init(FeaturesValidatorRootTarget((ex*)((byte*)@this + 428)));
     }
 
     /// <summary>
@@ -202,7 +202,7 @@ internal static partial class CaptureCoreNative
         [MarshalAs(UnmanagedType.U1)] bool isVideo)
     {
         // With no core object present, this returns before the finalize steps too.
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return;
         }
@@ -281,36 +281,36 @@ internal static partial class CaptureCoreNative
     internal static unsafe global::MetaWebEx.SourcesByCategory GetMediaMarketUrls(
         global::CCaptureCore* @this)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return null;
         }
-        return bjb((fp*)((byte*)@this + 12)).SiteMetadata.WebLinks;
+        return SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).SiteMetadata.WebLinks;
     }
 
     internal static unsafe global::MetaWebEx.SiteHints GetSiteHints(
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool isVideo)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return null;
         }
         if (isVideo)
         {
-            return bjb((fp*)((byte*)@this + 12)).SiteMetadata.VideoSiteHints;
+            return SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).SiteMetadata.VideoSiteHints;
         }
-        return bjb((fp*)((byte*)@this + 12)).SiteMetadata.AudioSiteHints;
+        return SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).SiteMetadata.AudioSiteHints;
     }
 
     internal static unsafe global::MetaWebEx.IDomainRecognizer GetDomainRecognizer(
         global::CCaptureCore* @this)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return null;
         }
-        return bjb((fp*)((byte*)@this + 12)).DomainRecognizer;
+        return SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).DomainRecognizer;
     }
 
     internal static unsafe global::MetaWebEx.IBrowsersUrlsMonitor GetBrowsersUrlsMonitor(
@@ -391,33 +391,33 @@ internal static partial class CaptureCoreNative
     internal static unsafe double GetAvgVolumeLevel(
         global::CCaptureCore* @this)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return 0d;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel();
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel();
     }
 
     internal static unsafe double GetAvgVolumeLevel(
         global::CCaptureCore* @this,
         int streamingProcessId)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return 0d;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel(streamingProcessId);
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel(streamingProcessId);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsRecording(
         global::CCaptureCore* @this)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return false;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsRecording();
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsRecording();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -425,24 +425,23 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         int streamingProcessId)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return false;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsRecording(streamingProcessId);
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsRecording(streamingProcessId);
     }
 
     internal static unsafe void SetMuted(
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return;
         }
-        cmd(value);
-        // The flag at 241 selects which feature takes the global mute. The value is also passed to
-        // cmd.
+        SetGloballyMuted(value);
+        // The flag at 241 selects which feature takes the global mute, which is kept as well.
         global::MetaWebEx.IFeature feature = GetStreamRecorderFeature(@this, *((byte*)@this + 241) != 0);
         if (feature != null)
         {
@@ -454,19 +453,19 @@ internal static partial class CaptureCoreNative
     internal static unsafe bool IsMuted(
         global::CCaptureCore* @this)
     {
-        return cmc();
+        return IsGloballyMuted();
     }
 
     internal static unsafe void SetVolumeLevel(
         global::CCaptureCore* @this,
         int value)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return;
         }
-        // The value goes to cmb first. It reaches the feature only if one exists.
-        cmb(value);
+        // The value goes to SetGlobalVolumeLevel first. It reaches the feature only if one exists.
+        SetGlobalVolumeLevel(value);
         global::MetaWebEx.IFeature feature = GetStreamRecorderFeature(@this, *((byte*)@this + 241) != 0);
         if (feature != null)
         {
@@ -477,38 +476,38 @@ internal static partial class CaptureCoreNative
     internal static unsafe int GetVolumeLevel(
         global::CCaptureCore* @this)
     {
-        return cma();
+        return GetGlobalVolumeLevel();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsHooking(
         global::CCaptureCore* @this)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return false;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsHooking;
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsHooking;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsHighSpeedHooking(
         global::CCaptureCore* @this)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return false;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking;
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking;
     }
 
     internal static unsafe void SetHighSpeedHooking(
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        if (bjc((fp*)((byte*)@this + 12)) != null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null)
         {
-            ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking = value;
+            ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking = value;
         }
     }
 
@@ -516,20 +515,20 @@ internal static partial class CaptureCoreNative
     internal static unsafe bool IsOptimizedForAudiobooks(
         global::CCaptureCore* @this)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return false;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks;
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks;
     }
 
     internal static unsafe void SetOptimizedForAudiobooks(
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        if (bjc((fp*)((byte*)@this + 12)) != null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null)
         {
-            ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks = value;
+            ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks = value;
         }
     }
 
@@ -537,40 +536,40 @@ internal static partial class CaptureCoreNative
     internal static unsafe bool IsStudioQualityRecording(
         global::CCaptureCore* @this)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return false;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording;
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording;
     }
 
     internal static unsafe void SetStudioQualityRecording(
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        if (bjc((fp*)((byte*)@this + 12)) != null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null)
         {
-            ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording = value;
+            ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording = value;
         }
     }
 
     internal static unsafe global::MetaWebEx.RecordingSpeed GetCurrentRecordingSpeed(
         global::CCaptureCore* @this)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return null;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed;
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed;
     }
 
     internal static unsafe void SetCurrentRecordingSpeed(
         global::CCaptureCore* @this,
         global::MetaWebEx.RecordingSpeed value)
     {
-        if (bjc((fp*)((byte*)@this + 12)) != null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null)
         {
-            ((global::MetaWebEx.IStreamRecorderFeature)bjb((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed = value;
+            ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed = value;
         }
     }
 
@@ -593,20 +592,20 @@ internal static partial class CaptureCoreNative
                         item.SetDownloadingStatus(IPostProcessingQueue.CJob.eStates.eQueued);
                         // The status is set to queued even when the core is absent and the start
                         // returns false.
-                        return bjc((fp*)((byte*)@this + 12)) != null && bjb((fp*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
+                        return SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null && SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
                     case IPostProcessingQueue.CJob.eStates.eQueued:
-                        return bjc((fp*)((byte*)@this + 12)) != null && bjb((fp*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
+                        return SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null && SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
                     case IPostProcessingQueue.CJob.eStates.eDownloaded:
                         return item.ExportDownloadedFile();
                     default:
                         return false;
                 }
             case CaptureCoreCategory.Record:
-                return bjc((fp*)((byte*)@this + 12)) != null && bjb((fp*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
+                return SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null && SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
             case CaptureCoreCategory.Rerecord:
                 // A rerecord resets the item before starting it again.
                 item.coreItem.Reset();
-                return bjc((fp*)((byte*)@this + 12)) != null && bjb((fp*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
+                return SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null && SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
             default:
                 return false;
         }
@@ -647,20 +646,20 @@ internal static partial class CaptureCoreNative
         global::MetaWebEx.Tags predefinedTags,
         global::ATL.ag* clipUID)
     {
-        if (bjc((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
         {
             return;
         }
         global::MetaWebEx.AudioLinkParams linkParams = new global::MetaWebEx.AudioLinkParams();
-        linkParams.Url = new string(cjv((global::ATL.ak*)url));
+        linkParams.Url = new string(GetString((global::ATL.ak*)url));
         linkParams.AlternativeQualityFormatList.AddRange(alternativeQualityFormatList);
         // The params keep their own default tags when none are given.
         if (predefinedTags != null)
         {
             linkParams.PredefinedTags = predefinedTags;
         }
-        linkParams.TormeraClipUID = new string(cjv((global::ATL.ak*)clipUID));
-        bjb((fp*)((byte*)@this + 12)).DownloadAudioLink(linkParams);
+        linkParams.TormeraClipUID = new string(GetString((global::ATL.ak*)clipUID));
+        SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).DownloadAudioLink(linkParams);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -668,15 +667,15 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         global::HWND__* hwnd)
     {
-        return clr((CHWndList*)((byte*)@this + 512), hwnd);
+        return ContainsWindow((CHWndList*)((byte*)@this + 512), hwnd);
     }
 
     internal static unsafe void ClearCache(
         global::CCaptureCore* @this)
     {
-        if (bjc((fp*)((byte*)@this + 12)) != null)
+        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null)
         {
-            bjb((fp*)((byte*)@this + 12)).ClearCache();
+            SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).ClearCache();
         }
     }
 
@@ -720,7 +719,7 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         global::CaptureCore.CaptureCoreTormeraItem item)
     {
-        bjh((fr*)((byte*)@this + 420)).OnNewDetectedItem(item);
+        ItemsRootTarget((fr*)((byte*)@this + 420)).OnNewDetectedItem(item);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -737,7 +736,7 @@ internal static partial class CaptureCoreNative
         int id,
         int elapsedSeconds)
     {
-        global::CaptureCore.CaptureCoreTormeraItem item = bjh((fr*)((byte*)@this + 420)).GetItem(id);
+        global::CaptureCore.CaptureCoreTormeraItem item = ItemsRootTarget((fr*)((byte*)@this + 420)).GetItem(id);
         if (item != null)
         {
             item.OnProgressTimeReport(elapsedSeconds);
@@ -749,7 +748,7 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         int id)
     {
-        global::CaptureCore.CaptureCoreTormeraItem item = bjh((fr*)((byte*)@this + 420)).GetItem(id);
+        global::CaptureCore.CaptureCoreTormeraItem item = ItemsRootTarget((fr*)((byte*)@this + 420)).GetItem(id);
         // An id with no known item asks for cancellation.
         if (item == null)
         {
@@ -767,16 +766,16 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         global::MetaWebEx.IMetaWebExListener.StreamingProcessInfo processInfo)
     {
-        global::CaptureCore.StreamingProcessInfo info = bmj(processInfo);
-        bjh((fr*)((byte*)@this + 420)).OnStreamingProcessCreated(info);
+        global::CaptureCore.StreamingProcessInfo info = ToStreamingProcessInfo(processInfo);
+        ItemsRootTarget((fr*)((byte*)@this + 420)).OnStreamingProcessCreated(info);
     }
 
     internal static unsafe void OnStreamingProcessDestroyed(
         global::CCaptureCore* @this,
         global::MetaWebEx.IMetaWebExListener.StreamingProcessInfo processInfo)
     {
-        global::CaptureCore.StreamingProcessInfo info = bmj(processInfo);
-        bjh((fr*)((byte*)@this + 420)).OnStreamingProcessDestroyed(info);
+        global::CaptureCore.StreamingProcessInfo info = ToStreamingProcessInfo(processInfo);
+        ItemsRootTarget((fr*)((byte*)@this + 420)).OnStreamingProcessDestroyed(info);
     }
 
     internal static unsafe void OnCaptureSuccessfullyFinished(
@@ -784,18 +783,18 @@ internal static partial class CaptureCoreNative
     {
         // Here @this points 4 bytes into the object. Stepping back 4 reaches the start that the
         // 420 offset is measured from.
-        if (bjh((fr*)((byte*)@this - 4 + 420)).featureStates != null)
+        if (ItemsRootTarget((fr*)((byte*)@this - 4 + 420)).featureStates != null)
         {
-            bjh((fr*)((byte*)@this - 4 + 420)).featureStates.ScreenCaptureFeatureState = global::Capture.FeatureState.Succeeded;
+            ItemsRootTarget((fr*)((byte*)@this - 4 + 420)).featureStates.ScreenCaptureFeatureState = global::Capture.FeatureState.Succeeded;
         }
     }
 
     internal static unsafe void OnCaptureFinished(
         global::CCaptureCore* @this)
     {
-        if (bjh((fr*)((byte*)@this - 4 + 420)).featureStates != null)
+        if (ItemsRootTarget((fr*)((byte*)@this - 4 + 420)).featureStates != null)
         {
-            bjh((fr*)((byte*)@this - 4 + 420)).featureStates.ScreenCaptureFeatureState = global::Capture.FeatureState.Finished;
+            ItemsRootTarget((fr*)((byte*)@this - 4 + 420)).featureStates.ScreenCaptureFeatureState = global::Capture.FeatureState.Finished;
         }
     }
 
@@ -803,9 +802,9 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool timeLimitReached)
     {
-        if (bjh((fr*)((byte*)@this - 4 + 420)).featureStates != null)
+        if (ItemsRootTarget((fr*)((byte*)@this - 4 + 420)).featureStates != null)
         {
-            bjh((fr*)((byte*)@this - 4 + 420)).featureStates.ScreenCaptureFeatureState = global::Capture.FeatureState.Disabled;
+            ItemsRootTarget((fr*)((byte*)@this - 4 + 420)).featureStates.ScreenCaptureFeatureState = global::Capture.FeatureState.Disabled;
         }
         // The state is set to disabled in both cases. Only a reached time limit adds the feature
         // report.
@@ -834,11 +833,11 @@ internal static partial class CaptureCoreNative
         // ignored.
         if (IsFeatureEnabled(@this, false))
         {
-            newAudioItems = bjh((fr*)((byte*)@this + 420)).GetAudioItemsStatesInfo().newItems;
+            newAudioItems = ItemsRootTarget((fr*)((byte*)@this + 420)).GetAudioItemsStatesInfo().newItems;
         }
         if (IsFeatureEnabled(@this, true))
         {
-            newVideoItems = bjh((fr*)((byte*)@this + 420)).GetVideoItemsStatesInfo().newItems;
+            newVideoItems = ItemsRootTarget((fr*)((byte*)@this + 420)).GetVideoItemsStatesInfo().newItems;
         }
         return newAudioItems > 0 || newVideoItems > 0;
     }
@@ -859,7 +858,7 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         global::CaptureCore.CaptureCoreTormeraItem item)
     {
-        bjh((fr*)((byte*)@this + 420)).OnNewItem(item);
+        ItemsRootTarget((fr*)((byte*)@this + 420)).OnNewItem(item);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -953,7 +952,7 @@ internal static partial class CaptureCoreNative
         FreeTagsRoot((er*)((byte*)@this + 560));
         FreeFingerprintRoot((es*)((byte*)@this + 556));
         FreeSiteHintRoot((et*)((byte*)@this + 452));
-        cjx((global::ATL.ag*)((byte*)@this + 444));
+        DestroyString((global::ATL.ag*)((byte*)@this + 444));
         FreeConfigRoot((eu*)((byte*)@this + 440));
         FreeJoinerRoot((ev*)((byte*)@this + 436));
         FreeLicenseManagerRoot((ew*)((byte*)@this + 432));
@@ -975,23 +974,23 @@ internal static partial class CaptureCoreNative
 
     private static int g_globalVolumeLevel = 50;
 
-    internal static void cmd([MarshalAs(UnmanagedType.U1)] bool value)
+    internal static void SetGloballyMuted([MarshalAs(UnmanagedType.U1)] bool value)
     {
         g_isGloballyMuted = value;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool cmc()
+    internal static bool IsGloballyMuted()
     {
         return g_isGloballyMuted;
     }
 
-    internal static void cmb(int value)
+    internal static void SetGlobalVolumeLevel(int value)
     {
         g_globalVolumeLevel = value;
     }
 
-    internal static int cma()
+    internal static int GetGlobalVolumeLevel()
     {
         return g_globalVolumeLevel;
     }
@@ -1007,19 +1006,19 @@ internal static partial class CaptureCoreNative
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool ckt()
+    internal static bool IsAutoRecordRadioOn()
     {
         return IsSettingOn("AutoRecordRadio");
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool cku()
+    internal static bool IsAutoRecordMusicAudioOn()
     {
         return IsSettingOn("AutoRecordMusicAudio");
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool ckv()
+    internal static bool IsAutoRecordVideoOn()
     {
         return IsSettingOn("AutoRecordVideo");
     }
@@ -1051,31 +1050,31 @@ internal static partial class CaptureCoreNative
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool ckz()
+    internal static bool IsChrome64BitRunning()
     {
         return Is64BitProcessRunning("chrome");
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool cky()
+    internal static bool IsFirefox64BitRunning()
     {
         return Is64BitProcessRunning("firefox");
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool ckx()
+    internal static bool IsInternetExplorer64BitRunning()
     {
         return Is64BitProcessRunning("iexplore");
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool ckw()
+    internal static bool IsOpera64BitRunning()
     {
         return Is64BitProcessRunning("opera");
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool clr(
+    internal static unsafe bool ContainsWindow(
         global::CHWndList* list,
         global::HWND__* hwnd)
     {
@@ -1091,7 +1090,7 @@ internal static partial class CaptureCoreNative
         return false;
     }
 
-    internal static global::CaptureCore.StreamingProcessInfo bmj(
+    internal static global::CaptureCore.StreamingProcessInfo ToStreamingProcessInfo(
         global::MetaWebEx.IMetaWebExListener.StreamingProcessInfo processInfo)
     {
         global::CaptureCore.StreamingProcessInfo info = new global::CaptureCore.StreamingProcessInfo();

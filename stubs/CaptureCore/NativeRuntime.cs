@@ -77,7 +77,7 @@ internal static partial class CaptureCoreNative
     /// <summary>
     /// std::_Throw_bad_array_new_length.
     /// </summary>
-    internal static void cjt()
+    internal static void ThrowBadArrayNewLength()
     {
         throw new OverflowException("bad array new length");
     }
@@ -97,27 +97,27 @@ internal static partial class CaptureCoreNative
     /// <summary>
     /// The string's characters, valid until the string changes or is destroyed.
     /// </summary>
-    internal static unsafe char* cjv(ATL.ak* @this)
+    internal static unsafe char* GetString(ATL.ak* @this)
     {
         return (char*)GCHandle.FromIntPtr(new IntPtr(*(int*)@this)).AddrOfPinnedObject();
     }
 
-    internal static unsafe void cjx(ATL.ag* @this)
+    internal static unsafe void DestroyString(ATL.ag* @this)
     {
         GCHandle.FromIntPtr(new IntPtr(*(int*)@this)).Free();
         *(int*)@this = 0;
     }
 
-    internal static unsafe void cna(ATL.ak* @this)
+    internal static unsafe void EmptyString(ATL.ak* @this)
     {
-        cjx((ATL.ag*)@this);
+        DestroyString((ATL.ag*)@this);
         ConstructString((ATL.ag*)@this, string.Empty);
     }
 
     /// <summary>
     /// Releases one use of a shared count; the last one frees the count.
     /// </summary>
-    internal static void axs(int countHandle)
+    internal static void ReleaseCountedBase(int countHandle)
     {
         GCHandle handle = GCHandle.FromIntPtr(new IntPtr(countHandle));
         boost.detail.sp_counted_base count = (boost.detail.sp_counted_base)handle.Target;
