@@ -23,9 +23,9 @@ public unsafe class CaptureCoreTests : IDisposable
     public void Dispose() => CaptureCoreNative.DeleteCaptureCore(core);
 
     byte* At(int offset) => (byte*)core + offset;
-    SubsystemMediator Engine => (SubsystemMediator)CaptureCoreNative.SubsystemMediatorRootTarget((fp*)At(12));
+    SubsystemMediator Engine => (SubsystemMediator)CaptureCoreNative.SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)At(12));
     Feature Tagging => (Feature)Engine.StreamRecorderWithTaggingFeature;
-    CaptureCoreManaged Items => CaptureCoreNative.ItemsRootTarget((fr*)At(420));
+    CaptureCoreManaged Items => CaptureCoreNative.ItemsRootTarget((ItemsGcRoot*)At(420));
 
     static CaptureCoreTormeraItem Item(int id, CaptureCoreCategory category, bool isVideo = false)
     {
@@ -94,17 +94,17 @@ public unsafe class CaptureCoreTests : IDisposable
     public void ConstructionLoadsTheEngineAndCreatesTheManagedParts()
     {
         Assert.NotNull(Engine);
-        Assert.NotNull(CaptureCoreNative.FeatureLimitsRootTarget((fk*)At(248)));
-        Assert.NotNull(CaptureCoreNative.SessionFolderManagerRootTarget((fl*)At(236)));
+        Assert.NotNull(CaptureCoreNative.FeatureLimitsRootTarget((FeatureLimitsGcRoot*)At(248)));
+        Assert.NotNull(CaptureCoreNative.SessionFolderManagerRootTarget((SessionFolderManagerGcRoot*)At(236)));
         Assert.NotNull(Items);
-        Assert.NotNull(CaptureCoreNative.ConfigRootTarget((eu*)At(440)));
+        Assert.NotNull(CaptureCoreNative.ConfigRootTarget((ConfigGcRoot*)At(440)));
         Assert.NotNull(CaptureCoreNative.GetAdaptiveStreamingJoiner(core));
         Assert.NotNull(CaptureCoreNative.GetFingerprintService(core));
-        Assert.NotNull(CaptureCoreNative.PlaybackDeviceProviderRootTarget((ez*)At(408)));
-        Assert.NotNull(CaptureCoreNative.DriverCheckerRootTarget((fa*)At(412)));
-        Assert.NotNull(CaptureCoreNative.AsyncerRootTarget((fb*)At(416)));
+        Assert.NotNull(CaptureCoreNative.PlaybackDeviceProviderRootTarget((PlaybackDeviceProviderGcRoot*)At(408)));
+        Assert.NotNull(CaptureCoreNative.DriverCheckerRootTarget((DriverCheckerGcRoot*)At(412)));
+        Assert.NotNull(CaptureCoreNative.AsyncerRootTarget((AsyncerGcRoot*)At(416)));
         Assert.True(CaptureCoreNative.IsAnyFeatureEnabled(core));
-        Assert.Equal("", new string(CaptureCoreNative.GetString((ATL.ak*)At(444))));
+        Assert.Equal("", new string(CaptureCoreNative.GetString((ATL.CSimpleStringW*)At(444))));
     }
 
     public class EngineLessCore : MarshalByRefObject
@@ -112,7 +112,7 @@ public unsafe class CaptureCoreTests : IDisposable
         public string Run()
         {
             CCaptureCore* core = CaptureCoreNative.NewCaptureCore();
-            string result = string.Join(",", CaptureCoreNative.SubsystemMediatorRootValue((fp*)((byte*)core + 12)) == null, CaptureCoreNative.GetInternetFeature(core, true) == null,
+            string result = string.Join(",", CaptureCoreNative.SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)core + 12)) == null, CaptureCoreNative.GetInternetFeature(core, true) == null,
                 CaptureCoreNative.GetVolumeLevel(core, true), CaptureCoreNative.IsRecording(core), CaptureCoreNative.GetAudioCore(core) == null, CaptureCoreNative.GetBrowsersUrlsMonitor(core) == null);
             CaptureCoreNative.DeleteCaptureCore(core);
             return result;
@@ -144,8 +144,8 @@ public unsafe class CaptureCoreTests : IDisposable
         var validator = new Validator();
         var queue = new PostProcessingQueue();
         CaptureCoreNative.InitializeCaptureCore(core, validator, null, queue, (ITormeraManager*)0x1234);
-        Assert.Same(validator, CaptureCoreNative.FeaturesValidatorRootTarget((ex*)At(428)));
-        Assert.Same(queue, CaptureCoreNative.PostProcessingRootTarget((ey*)At(424)));
+        Assert.Same(validator, CaptureCoreNative.FeaturesValidatorRootTarget((FeaturesValidatorGcRoot*)At(428)));
+        Assert.Same(queue, CaptureCoreNative.PostProcessingRootTarget((PostProcessingGcRoot*)At(424)));
         Assert.Equal(0x1234L, (long)*(ITormeraManager**)At(24));
         CaptureCoreNative.ShowRecordingLimitHint(core, Item(1, CaptureCoreCategory.CaptureCoreCategory_Music));
         Assert.Equal(new[] { "TormeraFeature_OndemandAudiosAddRecordingLimit False" }, validator.Calls);
@@ -164,7 +164,7 @@ public unsafe class CaptureCoreTests : IDisposable
         Assert.False(video.IsMuted);
         Assert.Equal(50, video.VolumeLevel);
         Assert.Equal(0, *At(449));
-        Assert.Equal("", CaptureCoreNative.SessionFolderManagerRootTarget((fl*)At(236)).SessionPath);
+        Assert.Equal("", CaptureCoreNative.SessionFolderManagerRootTarget((SessionFolderManagerGcRoot*)At(236)).SessionPath);
     }
 
     [Fact]
@@ -194,7 +194,7 @@ public unsafe class CaptureCoreTests : IDisposable
         Assert.Equal(70, Tagging.VolumeLevel);
         CaptureCoreNative.SetMuted(core, false);
         CaptureCoreNative.SetVolumeLevel(core, 50);
-        CaptureCoreNative.AssignSubsystemMediatorRoot((fp*)At(12), new FeaturelessMediator());
+        CaptureCoreNative.AssignSubsystemMediatorRoot((SubsystemMediatorGcRoot*)At(12), new FeaturelessMediator());
         CaptureCoreNative.SetMuted(core, true);
         Assert.True(CaptureCoreNative.IsMuted(core));
         CaptureCoreNative.SetMuted(core, false);
@@ -215,9 +215,9 @@ public unsafe class CaptureCoreTests : IDisposable
         Assert.True(CaptureCoreNative.IsRecording(core, 5) && CaptureCoreNative.IsHooking(core));
         CaptureCoreNative.CaptureSubtitles(core, true);
         Assert.True(((VideoHook)Engine.InternetVideoFeature.GetHookEngine().GetVideoHook()).IsCapturingSubtitles);
-        CaptureCoreNative.AssignSubsystemMediatorRoot((fp*)At(12), null);
+        CaptureCoreNative.AssignSubsystemMediatorRoot((SubsystemMediatorGcRoot*)At(12), null);
         CaptureCoreNative.CaptureSubtitles(core, false);
-        CaptureCoreNative.ConfigRootTarget((eu*)At(440)).ActiveTagPollingBroken = true;
+        CaptureCoreNative.ConfigRootTarget((ConfigGcRoot*)At(440)).ActiveTagPollingBroken = true;
         Assert.True(CaptureCoreNative.IsActiveTagPollingBroken(core));
     }
 
@@ -226,21 +226,21 @@ public unsafe class CaptureCoreTests : IDisposable
     {
         int* s = stackalloc int[6];
         string[] texts = { "Artist", "Album", "Rock", "Episode", "Series", "Net" };
-        for (int i = 0; i < 6; i++) CaptureCoreNative.ConstructString((ATL.ag*)(s + i), texts[i]);
-        CaptureCoreNative.SetSessionTags(core, (ATL.ag*)s, (ATL.ag*)(s + 1), 2015, (ATL.ag*)(s + 2), 3, true);
+        for (int i = 0; i < 6; i++) CaptureCoreNative.ConstructString((ATL.CStringW*)(s + i), texts[i]);
+        CaptureCoreNative.SetSessionTags(core, (ATL.CStringW*)s, (ATL.CStringW*)(s + 1), 2015, (ATL.CStringW*)(s + 2), 3, true);
         CaptureCoreNative.SetSessionTagsActive(core, true);
         SessionTags tags = Tagging.SessionTags;
         Assert.Equal("Artist Album 2015 Rock 3 True", string.Join(" ", tags.Artist, tags.Album, tags.Year, tags.Genre, tags.TrackNumber, tags.AutoIncrementTrackNumber));
         Assert.True(Tagging.SessionTagsActive);
-        CaptureCoreNative.SetVideoSessionTags(core, (ATL.ag*)(s + 3), (ATL.ag*)(s + 4), 0, (ATL.ag*)(s + 5), (ATL.ag*)s, (ATL.ag*)(s + 1));
-        TagsViewModel video = CaptureCoreNative.TagsRootTarget((er*)At(560));
+        CaptureCoreNative.SetVideoSessionTags(core, (ATL.CStringW*)(s + 3), (ATL.CStringW*)(s + 4), 0, (ATL.CStringW*)(s + 5), (ATL.CStringW*)s, (ATL.CStringW*)(s + 1));
+        TagsViewModel video = CaptureCoreNative.TagsRootTarget((TagsGcRoot*)At(560));
         Assert.Equal("Episode Series 0 Net Album Artist", string.Join(" ", video.Title, video.TvShow, video.Year, video.TvNetworkName, video.Source, video.Lyrics));
         *At(448) = 1;
         CaptureCoreNative.ResetSession(core);
-        Assert.Null(CaptureCoreNative.TagsRootTarget((er*)At(560)));
+        Assert.Null(CaptureCoreNative.TagsRootTarget((TagsGcRoot*)At(560)));
         Assert.Equal(0, *At(448));
-        Assert.False(CaptureCoreNative.SessionFolderManagerRootTarget((fl*)At(236)).IsSessionActive);
-        for (int i = 0; i < 6; i++) CaptureCoreNative.DestroyString((ATL.ag*)(s + i));
+        Assert.False(CaptureCoreNative.SessionFolderManagerRootTarget((SessionFolderManagerGcRoot*)At(236)).IsSessionActive);
+        for (int i = 0; i < 6; i++) CaptureCoreNative.DestroyString((ATL.CStringW*)(s + i));
     }
 
     [Fact]
@@ -440,7 +440,7 @@ public unsafe class CaptureCoreTests : IDisposable
         var ui = new Thread(() => { _ = UIDispatcher.Dispatcher; ready.Set(); Dispatcher.Run(); });
         ui.Start();
         ready.Wait();
-        CaptureCoreAsyncer asyncer = CaptureCoreNative.AsyncerRootTarget((fb*)At(416));
+        CaptureCoreAsyncer asyncer = CaptureCoreNative.AsyncerRootTarget((AsyncerGcRoot*)At(416));
         CaptureCoreNative.OnNewItem(core, Item(1, CaptureCoreCategory.Download));
         DialogAPI.Instance.BuyNowTakenAnswer = true;
         asyncer.OnItemLimitReached(Item(2, CaptureCoreCategory.CaptureCoreCategory_TV));

@@ -27,7 +27,7 @@ internal partial class CaptureCoreAsyncer
         // As with the limit notice, a null native pointer drops the removal.
         if (m_pCaptureCore != null)
         {
-            CaptureCoreNative.ItemsRootTarget((fr*)((byte*)m_pCaptureCore + 420)).RemoveItem(itemId);
+            CaptureCoreNative.ItemsRootTarget((ItemsGcRoot*)((byte*)m_pCaptureCore + 420)).RemoveItem(itemId);
         }
     }
 }

@@ -3,27 +3,27 @@ using System.Runtime.InteropServices;
 
 internal static partial class CaptureCoreNative
 {
-    static unsafe fp* SubsystemMediatorRoot(CCaptureCore* p)
+    static unsafe SubsystemMediatorGcRoot* SubsystemMediatorRoot(CCaptureCore* p)
     {
         // Each accessor returns a field of the native capture object at a fixed byte offset. The
         // offsets must match the native class layout exactly, or reads and writes land in the
         // wrong field.
-        return (fp*)((byte*)p + 12);
+        return (SubsystemMediatorGcRoot*)((byte*)p + 12);
     }
 
-    static unsafe fl* SessionFolderManagerRoot(CCaptureCore* p)
+    static unsafe SessionFolderManagerGcRoot* SessionFolderManagerRoot(CCaptureCore* p)
     {
-        return (fl*)((byte*)p + 236);
+        return (SessionFolderManagerGcRoot*)((byte*)p + 236);
     }
 
-    static unsafe fk* FeatureLimitsRoot(CCaptureCore* p)
+    static unsafe FeatureLimitsGcRoot* FeatureLimitsRoot(CCaptureCore* p)
     {
-        return (fk*)((byte*)p + 248);
+        return (FeatureLimitsGcRoot*)((byte*)p + 248);
     }
 
-    static unsafe ATL.ak* LastRecordAttributePath(CCaptureCore* p)
+    static unsafe ATL.CSimpleStringW* LastRecordAttributePath(CCaptureCore* p)
     {
-        return (ATL.ak*)((byte*)p + 444);
+        return (ATL.CSimpleStringW*)((byte*)p + 444);
     }
 
     static unsafe byte* CancelDownloadFlag(CCaptureCore* p)
@@ -39,17 +39,17 @@ internal static partial class CaptureCoreNative
         return (byte*)p + 449;
     }
 
-    static unsafe et* SiteHintRoot(CCaptureCore* p)
+    static unsafe SiteHintGcRoot* SiteHintRoot(CCaptureCore* p)
     {
-        return (et*)((byte*)p + 452);
+        return (SiteHintGcRoot*)((byte*)p + 452);
     }
 
-    static unsafe er* SessionTagVideoTitlesRoot(CCaptureCore* p)
+    static unsafe TagsGcRoot* SessionTagVideoTitlesRoot(CCaptureCore* p)
     {
-        return (er*)((byte*)p + 560);
+        return (TagsGcRoot*)((byte*)p + 560);
     }
 
-    internal static unsafe void SetSessionTags(CCaptureCore* p, ATL.ag* artist, ATL.ag* album, int year, ATL.ag* genre, int trackNumber, [MarshalAs(UnmanagedType.U1)] bool autoIncrementTrackNumber)
+    internal static unsafe void SetSessionTags(CCaptureCore* p, ATL.CStringW* artist, ATL.CStringW* album, int year, ATL.CStringW* genre, int trackNumber, [MarshalAs(UnmanagedType.U1)] bool autoIncrementTrackNumber)
     {
         // With no mediator the tags are silently dropped. The same guard applies to
         // SetSessionTagsActive and to both Get...Feature methods, which return null.
@@ -58,30 +58,30 @@ internal static partial class CaptureCoreNative
             // A new SessionTags object is built on every call, so fields not passed here are not
             // carried over from an earlier call.
             MetaWebEx.SessionTags tags = new MetaWebEx.SessionTags();
-            tags.Artist = new string(GetString((ATL.ak*)artist));
-            tags.Album = new string(GetString((ATL.ak*)album));
+            tags.Artist = new string(GetString((ATL.CSimpleStringW*)artist));
+            tags.Album = new string(GetString((ATL.CSimpleStringW*)album));
             tags.Year = year;
-            tags.Genre = new string(GetString((ATL.ak*)genre));
+            tags.Genre = new string(GetString((ATL.CSimpleStringW*)genre));
             tags.TrackNumber = trackNumber;
             tags.AutoIncrementTrackNumber = autoIncrementTrackNumber;
             ((MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget(SubsystemMediatorRoot(p)).StreamRecorderWithTaggingFeature).SetSessionTags(tags);
         }
     }
 
-    internal static unsafe void SetVideoSessionTags(CCaptureCore* p, ATL.ag* episode, ATL.ag* series, int year, ATL.ag* tvNetworkName, ATL.ag* description, ATL.ag* source)
+    internal static unsafe void SetVideoSessionTags(CCaptureCore* p, ATL.CStringW* episode, ATL.CStringW* series, int year, ATL.CStringW* tvNetworkName, ATL.CStringW* description, ATL.CStringW* source)
     {
         // Each call replaces the tags view model with a fresh one, so any field not set below
         // starts at its default. Unlike the audio tags, this does not require a mediator.
         AssignTagsRoot(SessionTagVideoTitlesRoot(p), new ManagedInterfaces.TagsViewModel());
-        TagsRootTarget(SessionTagVideoTitlesRoot(p)).Title = new string(GetString((ATL.ak*)episode));
-        TagsRootTarget(SessionTagVideoTitlesRoot(p)).TvShow = new string(GetString((ATL.ak*)series));
+        TagsRootTarget(SessionTagVideoTitlesRoot(p)).Title = new string(GetString((ATL.CSimpleStringW*)episode));
+        TagsRootTarget(SessionTagVideoTitlesRoot(p)).TvShow = new string(GetString((ATL.CSimpleStringW*)series));
         // Year is stored as text; for example 2015 becomes "2015". Zero becomes "0", not an empty
         // string.
         TagsRootTarget(SessionTagVideoTitlesRoot(p)).Year = Convert.ToString(year);
-        TagsRootTarget(SessionTagVideoTitlesRoot(p)).TvNetworkName = new string(GetString((ATL.ak*)tvNetworkName));
-        TagsRootTarget(SessionTagVideoTitlesRoot(p)).Source = new string(GetString((ATL.ak*)source));
+        TagsRootTarget(SessionTagVideoTitlesRoot(p)).TvNetworkName = new string(GetString((ATL.CSimpleStringW*)tvNetworkName));
+        TagsRootTarget(SessionTagVideoTitlesRoot(p)).Source = new string(GetString((ATL.CSimpleStringW*)source));
         // The description is stored in the Lyrics field.
-        TagsRootTarget(SessionTagVideoTitlesRoot(p)).Lyrics = new string(GetString((ATL.ak*)description));
+        TagsRootTarget(SessionTagVideoTitlesRoot(p)).Lyrics = new string(GetString((ATL.CSimpleStringW*)description));
     }
 
     internal static unsafe void SetSessionTagsActive(CCaptureCore* p, [MarshalAs(UnmanagedType.U1)] bool value)
@@ -209,7 +209,7 @@ internal static partial class CaptureCoreNative
         }
     }
 
-    internal static unsafe void SetSiteHintSourceKey(CCaptureCore* p, ATL.ag* siteHintSourceKey)
+    internal static unsafe void SetSiteHintSourceKey(CCaptureCore* p, ATL.CStringW* siteHintSourceKey)
     {
         // The capture object is not used. The key goes straight to DestroyString.
         DestroyString(siteHintSourceKey);
@@ -279,7 +279,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe ManagedInterfaces.ICOMediatorManaged MediatorRootTarget(eq* p)
+    internal static unsafe ManagedInterfaces.ICOMediatorManaged MediatorRootTarget(MediatorGcRoot* p)
     {
         // Each managed root is a four-byte slot holding a GCHandle as a 32-bit integer. Init
         // allocates the handle, Assign only swaps its target, and Free releases it. The slot must
@@ -291,7 +291,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe ManagedInterfaces.ICOMediatorManaged MediatorRootValue(eq* p)
+    internal static unsafe ManagedInterfaces.ICOMediatorManaged MediatorRootValue(MediatorGcRoot* p)
     {
         // Same as MediatorRootTarget. Both only read the handle's current target; neither
         // allocates nor frees.
@@ -302,7 +302,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe eq* AssignMediatorRoot(eq* p, ManagedInterfaces.ICOMediatorManaged target)
+    internal static unsafe MediatorGcRoot* AssignMediatorRoot(MediatorGcRoot* p, ManagedInterfaces.ICOMediatorManaged target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -314,7 +314,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeMediatorRoot(eq* p)
+    internal static unsafe void FreeMediatorRoot(MediatorGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -326,14 +326,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe eq* InitMediatorRoot(eq* p)
+    internal static unsafe MediatorGcRoot* InitMediatorRoot(MediatorGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe ManagedInterfaces.TagsViewModel TagsRootTarget(er* p)
+    internal static unsafe ManagedInterfaces.TagsViewModel TagsRootTarget(TagsGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -341,7 +341,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe ManagedInterfaces.TagsViewModel TagsRootValue(er* p)
+    internal static unsafe ManagedInterfaces.TagsViewModel TagsRootValue(TagsGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -350,7 +350,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe er* AssignTagsRoot(er* p, ManagedInterfaces.TagsViewModel target)
+    internal static unsafe TagsGcRoot* AssignTagsRoot(TagsGcRoot* p, ManagedInterfaces.TagsViewModel target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -360,7 +360,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeTagsRoot(er* p)
+    internal static unsafe void FreeTagsRoot(TagsGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -370,14 +370,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe er* InitTagsRoot(er* p)
+    internal static unsafe TagsGcRoot* InitTagsRoot(TagsGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CaptureCore.FingerprintServiceManaged FingerprintRootTarget(es* p)
+    internal static unsafe CaptureCore.FingerprintServiceManaged FingerprintRootTarget(FingerprintGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -385,7 +385,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CaptureCore.FingerprintServiceManaged FingerprintRootValue(es* p)
+    internal static unsafe CaptureCore.FingerprintServiceManaged FingerprintRootValue(FingerprintGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -394,7 +394,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe es* AssignFingerprintRoot(es* p, CaptureCore.FingerprintServiceManaged target)
+    internal static unsafe FingerprintGcRoot* AssignFingerprintRoot(FingerprintGcRoot* p, CaptureCore.FingerprintServiceManaged target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -404,7 +404,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeFingerprintRoot(es* p)
+    internal static unsafe void FreeFingerprintRoot(FingerprintGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -414,14 +414,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe es* InitFingerprintRoot(es* p)
+    internal static unsafe FingerprintGcRoot* InitFingerprintRoot(FingerprintGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe MetaWebEx.SiteHint SiteHintRootTarget(et* p)
+    internal static unsafe MetaWebEx.SiteHint SiteHintRootTarget(SiteHintGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -429,7 +429,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe MetaWebEx.SiteHint SiteHintRootValue(et* p)
+    internal static unsafe MetaWebEx.SiteHint SiteHintRootValue(SiteHintGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -438,7 +438,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe et* AssignSiteHintRoot(et* p, MetaWebEx.SiteHint target)
+    internal static unsafe SiteHintGcRoot* AssignSiteHintRoot(SiteHintGcRoot* p, MetaWebEx.SiteHint target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -448,7 +448,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeSiteHintRoot(et* p)
+    internal static unsafe void FreeSiteHintRoot(SiteHintGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -458,14 +458,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe et* InitSiteHintRoot(et* p)
+    internal static unsafe SiteHintGcRoot* InitSiteHintRoot(SiteHintGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe MetaWebExConfigManaged ConfigRootTarget(eu* p)
+    internal static unsafe MetaWebExConfigManaged ConfigRootTarget(ConfigGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -473,7 +473,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe MetaWebExConfigManaged ConfigRootValue(eu* p)
+    internal static unsafe MetaWebExConfigManaged ConfigRootValue(ConfigGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -482,7 +482,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe eu* AssignConfigRoot(eu* p, MetaWebExConfigManaged target)
+    internal static unsafe ConfigGcRoot* AssignConfigRoot(ConfigGcRoot* p, MetaWebExConfigManaged target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -492,7 +492,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeConfigRoot(eu* p)
+    internal static unsafe void FreeConfigRoot(ConfigGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -502,14 +502,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe eu* InitConfigRoot(eu* p)
+    internal static unsafe ConfigGcRoot* InitConfigRoot(ConfigGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CaptureCore.AdaptiveStreamingJoinerManaged JoinerRootTarget(ev* p)
+    internal static unsafe CaptureCore.AdaptiveStreamingJoinerManaged JoinerRootTarget(JoinerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -517,7 +517,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CaptureCore.AdaptiveStreamingJoinerManaged JoinerRootValue(ev* p)
+    internal static unsafe CaptureCore.AdaptiveStreamingJoinerManaged JoinerRootValue(JoinerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -526,7 +526,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe ev* AssignJoinerRoot(ev* p, CaptureCore.AdaptiveStreamingJoinerManaged target)
+    internal static unsafe JoinerGcRoot* AssignJoinerRoot(JoinerGcRoot* p, CaptureCore.AdaptiveStreamingJoinerManaged target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -536,7 +536,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeJoinerRoot(ev* p)
+    internal static unsafe void FreeJoinerRoot(JoinerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -546,14 +546,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe ev* InitJoinerRoot(ev* p)
+    internal static unsafe JoinerGcRoot* InitJoinerRoot(JoinerGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe ManagedInterfaces.ILicenseManager LicenseManagerRootTarget(ew* p)
+    internal static unsafe ManagedInterfaces.ILicenseManager LicenseManagerRootTarget(LicenseManagerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -561,7 +561,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe ManagedInterfaces.ILicenseManager LicenseManagerRootValue(ew* p)
+    internal static unsafe ManagedInterfaces.ILicenseManager LicenseManagerRootValue(LicenseManagerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -570,7 +570,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe ew* AssignLicenseManagerRoot(ew* p, ManagedInterfaces.ILicenseManager target)
+    internal static unsafe LicenseManagerGcRoot* AssignLicenseManagerRoot(LicenseManagerGcRoot* p, ManagedInterfaces.ILicenseManager target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -580,7 +580,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeLicenseManagerRoot(ew* p)
+    internal static unsafe void FreeLicenseManagerRoot(LicenseManagerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -590,14 +590,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe ew* InitLicenseManagerRoot(ew* p)
+    internal static unsafe LicenseManagerGcRoot* InitLicenseManagerRoot(LicenseManagerGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe ManagedInterfaces.IFeaturesValidator FeaturesValidatorRootTarget(ex* p)
+    internal static unsafe ManagedInterfaces.IFeaturesValidator FeaturesValidatorRootTarget(FeaturesValidatorGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -606,7 +606,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe ex* AssignFeaturesValidatorRoot(ex* p, ManagedInterfaces.IFeaturesValidator target)
+    internal static unsafe FeaturesValidatorGcRoot* AssignFeaturesValidatorRoot(FeaturesValidatorGcRoot* p, ManagedInterfaces.IFeaturesValidator target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -616,7 +616,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeFeaturesValidatorRoot(ex* p)
+    internal static unsafe void FreeFeaturesValidatorRoot(FeaturesValidatorGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -626,14 +626,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe ex* InitFeaturesValidatorRoot(ex* p)
+    internal static unsafe FeaturesValidatorGcRoot* InitFeaturesValidatorRoot(FeaturesValidatorGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe PostProcessing.IPostProcessing PostProcessingRootTarget(ey* p)
+    internal static unsafe PostProcessing.IPostProcessing PostProcessingRootTarget(PostProcessingGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -641,7 +641,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe PostProcessing.IPostProcessing PostProcessingRootValue(ey* p)
+    internal static unsafe PostProcessing.IPostProcessing PostProcessingRootValue(PostProcessingGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -650,7 +650,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe ey* AssignPostProcessingRoot(ey* p, PostProcessing.IPostProcessing target)
+    internal static unsafe PostProcessingGcRoot* AssignPostProcessingRoot(PostProcessingGcRoot* p, PostProcessing.IPostProcessing target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -660,7 +660,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreePostProcessingRoot(ey* p)
+    internal static unsafe void FreePostProcessingRoot(PostProcessingGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -670,14 +670,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe ey* InitPostProcessingRoot(ey* p)
+    internal static unsafe PostProcessingGcRoot* InitPostProcessingRoot(PostProcessingGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe PlaybackDeviceProvider PlaybackDeviceProviderRootTarget(ez* p)
+    internal static unsafe PlaybackDeviceProvider PlaybackDeviceProviderRootTarget(PlaybackDeviceProviderGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -686,7 +686,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe ez* AssignPlaybackDeviceProviderRoot(ez* p, PlaybackDeviceProvider target)
+    internal static unsafe PlaybackDeviceProviderGcRoot* AssignPlaybackDeviceProviderRoot(PlaybackDeviceProviderGcRoot* p, PlaybackDeviceProvider target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -696,7 +696,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreePlaybackDeviceProviderRoot(ez* p)
+    internal static unsafe void FreePlaybackDeviceProviderRoot(PlaybackDeviceProviderGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -706,14 +706,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe ez* InitPlaybackDeviceProviderRoot(ez* p)
+    internal static unsafe PlaybackDeviceProviderGcRoot* InitPlaybackDeviceProviderRoot(PlaybackDeviceProviderGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe DriverChecker DriverCheckerRootTarget(fa* p)
+    internal static unsafe DriverChecker DriverCheckerRootTarget(DriverCheckerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -721,7 +721,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe DriverChecker DriverCheckerRootValue(fa* p)
+    internal static unsafe DriverChecker DriverCheckerRootValue(DriverCheckerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -730,7 +730,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe fa* AssignDriverCheckerRoot(fa* p, DriverChecker target)
+    internal static unsafe DriverCheckerGcRoot* AssignDriverCheckerRoot(DriverCheckerGcRoot* p, DriverChecker target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -740,7 +740,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeDriverCheckerRoot(fa* p)
+    internal static unsafe void FreeDriverCheckerRoot(DriverCheckerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -750,14 +750,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe fa* InitDriverCheckerRoot(fa* p)
+    internal static unsafe DriverCheckerGcRoot* InitDriverCheckerRoot(DriverCheckerGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CaptureCoreAsyncer AsyncerRootTarget(fb* p)
+    internal static unsafe CaptureCoreAsyncer AsyncerRootTarget(AsyncerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -766,7 +766,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe fb* AssignAsyncerRoot(fb* p, CaptureCoreAsyncer target)
+    internal static unsafe AsyncerGcRoot* AssignAsyncerRoot(AsyncerGcRoot* p, CaptureCoreAsyncer target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -776,7 +776,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeAsyncerRoot(fb* p)
+    internal static unsafe void FreeAsyncerRoot(AsyncerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -786,14 +786,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe fb* InitAsyncerRoot(fb* p)
+    internal static unsafe AsyncerGcRoot* InitAsyncerRoot(AsyncerGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe MetaWebEx.ISubsystemMediator SubsystemMediatorRootTarget(fp* p)
+    internal static unsafe MetaWebEx.ISubsystemMediator SubsystemMediatorRootTarget(SubsystemMediatorGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -801,7 +801,7 @@ internal static partial class CaptureCoreNative
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe MetaWebEx.ISubsystemMediator SubsystemMediatorRootValue(fp* p)
+    internal static unsafe MetaWebEx.ISubsystemMediator SubsystemMediatorRootValue(SubsystemMediatorGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -810,7 +810,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe fp* AssignSubsystemMediatorRoot(fp* p, MetaWebEx.ISubsystemMediator target)
+    internal static unsafe SubsystemMediatorGcRoot* AssignSubsystemMediatorRoot(SubsystemMediatorGcRoot* p, MetaWebEx.ISubsystemMediator target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -820,7 +820,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeSubsystemMediatorRoot(fp* p)
+    internal static unsafe void FreeSubsystemMediatorRoot(SubsystemMediatorGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -830,14 +830,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe fp* InitSubsystemMediatorRoot(fp* p)
+    internal static unsafe SubsystemMediatorGcRoot* InitSubsystemMediatorRoot(SubsystemMediatorGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CaptureCore.FeatureLimits FeatureLimitsRootTarget(fk* p)
+    internal static unsafe CaptureCore.FeatureLimits FeatureLimitsRootTarget(FeatureLimitsGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -846,7 +846,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe fk* AssignFeatureLimitsRoot(fk* p, CaptureCore.FeatureLimits target)
+    internal static unsafe FeatureLimitsGcRoot* AssignFeatureLimitsRoot(FeatureLimitsGcRoot* p, CaptureCore.FeatureLimits target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -856,7 +856,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeFeatureLimitsRoot(fk* p)
+    internal static unsafe void FreeFeatureLimitsRoot(FeatureLimitsGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -866,14 +866,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe fk* InitFeatureLimitsRoot(fk* p)
+    internal static unsafe FeatureLimitsGcRoot* InitFeatureLimitsRoot(FeatureLimitsGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CaptureCore.SessionFolderManager SessionFolderManagerRootTarget(fl* p)
+    internal static unsafe CaptureCore.SessionFolderManager SessionFolderManagerRootTarget(SessionFolderManagerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -882,7 +882,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe fl* AssignSessionFolderManagerRoot(fl* p, CaptureCore.SessionFolderManager target)
+    internal static unsafe SessionFolderManagerGcRoot* AssignSessionFolderManagerRoot(SessionFolderManagerGcRoot* p, CaptureCore.SessionFolderManager target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -892,7 +892,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeSessionFolderManagerRoot(fl* p)
+    internal static unsafe void FreeSessionFolderManagerRoot(SessionFolderManagerGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -902,14 +902,14 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe fl* InitSessionFolderManagerRoot(fl* p)
+    internal static unsafe SessionFolderManagerGcRoot* InitSessionFolderManagerRoot(SessionFolderManagerGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CaptureCore.CaptureCoreManaged ItemsRootTarget(fr* p)
+    internal static unsafe CaptureCore.CaptureCoreManaged ItemsRootTarget(ItemsGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -918,7 +918,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe fr* AssignItemsRoot(fr* p, CaptureCore.CaptureCoreManaged target)
+    internal static unsafe ItemsGcRoot* AssignItemsRoot(ItemsGcRoot* p, CaptureCore.CaptureCoreManaged target)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -928,7 +928,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecurityCritical()]
-    internal static unsafe void FreeItemsRoot(fr* p)
+    internal static unsafe void FreeItemsRoot(ItemsGcRoot* p)
     {
         IntPtr gcHandlePtr = new IntPtr(*(int*)p);
         GCHandle gc = (GCHandle)gcHandlePtr;
@@ -938,7 +938,7 @@ internal static partial class CaptureCoreNative
 
     [System.Diagnostics.DebuggerStepThrough()]
     [System.Security.SecuritySafeCritical()]
-    internal static unsafe fr* InitItemsRoot(fr* p)
+    internal static unsafe ItemsGcRoot* InitItemsRoot(ItemsGcRoot* p)
     {
         *(int*)p = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return p;

@@ -85,16 +85,16 @@ internal static partial class CaptureCoreNative
         global::MetaWebEx.IAudioCore audioCore)
     {
         *(global::ITormeraManager**)((byte*)@this + 8) = pTormeraManager;
-        AssignRoot((global::cf*)((byte*)@this + 12), audioCore);
+        AssignRoot((global::AudioCoreGcRoot*)((byte*)@this + 12), audioCore);
     }
 
     internal static unsafe void DestroyFormatString(global::CFormatString* @this)
     {
-        DestroyString((global::ATL.ag*)@this);
+        DestroyString((global::ATL.CStringW*)@this);
     }
 
     [SecuritySafeCritical]
-    internal static unsafe global::MetaWebEx.IAudioCore GetRootTarget(global::cf* root)
+    internal static unsafe global::MetaWebEx.IAudioCore GetRootTarget(global::AudioCoreGcRoot* root)
     {
         // The int slot holds a GCHandle as a 32-bit value. It must come from AllocRoot and must
         // not have been freed.
@@ -103,7 +103,7 @@ internal static partial class CaptureCoreNative
     }
 
     [SecuritySafeCritical]
-    internal static unsafe global::MetaWebEx.IAudioCore ToRootTarget(global::cf* root)
+    internal static unsafe global::MetaWebEx.IAudioCore ToRootTarget(global::AudioCoreGcRoot* root)
     {
         GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
         return (global::MetaWebEx.IAudioCore)handle.Target;
@@ -111,7 +111,7 @@ internal static partial class CaptureCoreNative
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe global::cf* AssignRoot(global::cf* root, global::MetaWebEx.IAudioCore target)
+    internal static unsafe global::AudioCoreGcRoot* AssignRoot(global::AudioCoreGcRoot* root, global::MetaWebEx.IAudioCore target)
     {
         // This only retargets an existing handle. The slot must already hold a handle from
         // AllocRoot.
@@ -122,7 +122,7 @@ internal static partial class CaptureCoreNative
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeRoot(global::cf* root)
+    internal static unsafe void FreeRoot(global::AudioCoreGcRoot* root)
     {
         // The slot is zeroed after freeing so the stale handle value is not reused.
         GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
@@ -132,7 +132,7 @@ internal static partial class CaptureCoreNative
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe global::cf* AllocRoot(global::cf* root)
+    internal static unsafe global::AudioCoreGcRoot* AllocRoot(global::AudioCoreGcRoot* root)
     {
         // The handle starts with a null target. AssignRoot sets the object later. ToInt32 assumes
         // handles fit in 32 bits.
@@ -150,7 +150,7 @@ internal static partial class CaptureCoreNative
         global::CTormeraSystemPlaybackDeviceEnabler* @this,
         global::MetaWebEx.IAudioCore audioCore)
     {
-        AssignRoot((global::cf*)((byte*)@this + 4), audioCore);
+        AssignRoot((global::AudioCoreGcRoot*)((byte*)@this + 4), audioCore);
     }
 
     internal static unsafe void Destruct(global::std.bz._Bxty* @this)
@@ -170,11 +170,11 @@ internal static partial class CaptureCoreNative
     {
         // The validator is stored at 428 before the last step, because Init reads it back from the
         // same slot.
-        AssignFeaturesValidatorRoot((ex*)((byte*)@this + 428), featuresValidator);
-        AssignLicenseManagerRoot((ew*)((byte*)@this + 432), licenseManager);
-        AssignPostProcessingRoot((ey*)((byte*)@this + 424), postProcessingQueue);
+        AssignFeaturesValidatorRoot((FeaturesValidatorGcRoot*)((byte*)@this + 428), featuresValidator);
+        AssignLicenseManagerRoot((LicenseManagerGcRoot*)((byte*)@this + 432), licenseManager);
+        AssignPostProcessingRoot((PostProcessingGcRoot*)((byte*)@this + 424), postProcessingQueue);
         *(global::ITormeraManager**)((byte*)@this + 24) = pTormeraManager;
-        FeatureLimitsRootTarget((fk*)((byte*)@this + 248)).Init(FeaturesValidatorRootTarget((ex*)((byte*)@this + 428)));
+        FeatureLimitsRootTarget((FeatureLimitsGcRoot*)((byte*)@this + 248)).Init(FeaturesValidatorRootTarget((FeaturesValidatorGcRoot*)((byte*)@this + 428)));
     }
 
     /// <summary>
@@ -202,7 +202,7 @@ internal static partial class CaptureCoreNative
         [MarshalAs(UnmanagedType.U1)] bool isVideo)
     {
         // With no core object present, this returns before the finalize steps too.
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return;
         }
@@ -281,36 +281,36 @@ internal static partial class CaptureCoreNative
     internal static unsafe global::MetaWebEx.SourcesByCategory GetMediaMarketUrls(
         global::CCaptureCore* @this)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return null;
         }
-        return SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).SiteMetadata.WebLinks;
+        return SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).SiteMetadata.WebLinks;
     }
 
     internal static unsafe global::MetaWebEx.SiteHints GetSiteHints(
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool isVideo)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return null;
         }
         if (isVideo)
         {
-            return SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).SiteMetadata.VideoSiteHints;
+            return SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).SiteMetadata.VideoSiteHints;
         }
-        return SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).SiteMetadata.AudioSiteHints;
+        return SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).SiteMetadata.AudioSiteHints;
     }
 
     internal static unsafe global::MetaWebEx.IDomainRecognizer GetDomainRecognizer(
         global::CCaptureCore* @this)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return null;
         }
-        return SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).DomainRecognizer;
+        return SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).DomainRecognizer;
     }
 
     internal static unsafe global::MetaWebEx.IBrowsersUrlsMonitor GetBrowsersUrlsMonitor(
@@ -380,9 +380,9 @@ internal static partial class CaptureCoreNative
         // The flag is cleared even when no mediator is set, so a second call does nothing.
         if (*((byte*)@this + 288) != 0)
         {
-            if (MediatorRootValue((eq*)((byte*)@this + 564)) != null)
+            if (MediatorRootValue((MediatorGcRoot*)((byte*)@this + 564)) != null)
             {
-                MediatorRootTarget((eq*)((byte*)@this + 564)).FinalizeCO();
+                MediatorRootTarget((MediatorGcRoot*)((byte*)@this + 564)).FinalizeCO();
             }
             *((byte*)@this + 288) = 0;
         }
@@ -391,33 +391,33 @@ internal static partial class CaptureCoreNative
     internal static unsafe double GetAvgVolumeLevel(
         global::CCaptureCore* @this)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return 0d;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel();
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel();
     }
 
     internal static unsafe double GetAvgVolumeLevel(
         global::CCaptureCore* @this,
         int streamingProcessId)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return 0d;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel(streamingProcessId);
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel(streamingProcessId);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsRecording(
         global::CCaptureCore* @this)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return false;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsRecording();
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsRecording();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -425,18 +425,18 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         int streamingProcessId)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return false;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsRecording(streamingProcessId);
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsRecording(streamingProcessId);
     }
 
     internal static unsafe void SetMuted(
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return;
         }
@@ -460,7 +460,7 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         int value)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return;
         }
@@ -483,31 +483,31 @@ internal static partial class CaptureCoreNative
     internal static unsafe bool IsHooking(
         global::CCaptureCore* @this)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return false;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsHooking;
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsHooking;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsHighSpeedHooking(
         global::CCaptureCore* @this)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return false;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking;
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking;
     }
 
     internal static unsafe void SetHighSpeedHooking(
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) != null)
         {
-            ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking = value;
+            ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking = value;
         }
     }
 
@@ -515,20 +515,20 @@ internal static partial class CaptureCoreNative
     internal static unsafe bool IsOptimizedForAudiobooks(
         global::CCaptureCore* @this)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return false;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks;
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks;
     }
 
     internal static unsafe void SetOptimizedForAudiobooks(
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) != null)
         {
-            ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks = value;
+            ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks = value;
         }
     }
 
@@ -536,40 +536,40 @@ internal static partial class CaptureCoreNative
     internal static unsafe bool IsStudioQualityRecording(
         global::CCaptureCore* @this)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return false;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording;
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording;
     }
 
     internal static unsafe void SetStudioQualityRecording(
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool value)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) != null)
         {
-            ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording = value;
+            ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording = value;
         }
     }
 
     internal static unsafe global::MetaWebEx.RecordingSpeed GetCurrentRecordingSpeed(
         global::CCaptureCore* @this)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return null;
         }
-        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed;
+        return ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed;
     }
 
     internal static unsafe void SetCurrentRecordingSpeed(
         global::CCaptureCore* @this,
         global::MetaWebEx.RecordingSpeed value)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) != null)
         {
-            ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed = value;
+            ((global::MetaWebEx.IStreamRecorderFeature)SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed = value;
         }
     }
 
@@ -592,20 +592,20 @@ internal static partial class CaptureCoreNative
                         item.SetDownloadingStatus(IPostProcessingQueue.CJob.eStates.eQueued);
                         // The status is set to queued even when the core is absent and the start
                         // returns false.
-                        return SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null && SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
+                        return SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) != null && SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
                     case IPostProcessingQueue.CJob.eStates.eQueued:
-                        return SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null && SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
+                        return SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) != null && SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
                     case IPostProcessingQueue.CJob.eStates.eDownloaded:
                         return item.ExportDownloadedFile();
                     default:
                         return false;
                 }
             case CaptureCoreCategory.Record:
-                return SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null && SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
+                return SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) != null && SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
             case CaptureCoreCategory.Rerecord:
                 // A rerecord resets the item before starting it again.
                 item.coreItem.Reset();
-                return SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null && SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
+                return SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) != null && SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).StartItem(item.coreItem.MetaWebId);
             default:
                 return false;
         }
@@ -614,7 +614,7 @@ internal static partial class CaptureCoreNative
     internal static unsafe global::ManagedInterfaces.IAdaptiveStreamingJoiner GetAdaptiveStreamingJoiner(
         global::CCaptureCore* @this)
     {
-        return JoinerRootTarget((ev*)((byte*)@this + 436));
+        return JoinerRootTarget((JoinerGcRoot*)((byte*)@this + 436));
     }
 
     internal static unsafe global::IHookEngine* GetHookEngine(
@@ -626,7 +626,7 @@ internal static partial class CaptureCoreNative
     internal static unsafe global::CaptureCore.IFingerprintService GetFingerprintService(
         global::CCaptureCore* @this)
     {
-        return FingerprintRootTarget((es*)((byte*)@this + 556));
+        return FingerprintRootTarget((FingerprintGcRoot*)((byte*)@this + 556));
     }
 
     internal static unsafe void ReleaseSharedCount(global::boost.ei* @this)
@@ -641,25 +641,25 @@ internal static partial class CaptureCoreNative
 
     internal static unsafe void DownloadAudioLink(
         global::CCaptureCore* @this,
-        global::ATL.ag* url,
+        global::ATL.CStringW* url,
         global::System.Collections.Generic.List<global::MetaWebEx.AlternativeQualityFormat> alternativeQualityFormatList,
         global::MetaWebEx.Tags predefinedTags,
-        global::ATL.ag* clipUID)
+        global::ATL.CStringW* clipUID)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) == null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) == null)
         {
             return;
         }
         global::MetaWebEx.AudioLinkParams linkParams = new global::MetaWebEx.AudioLinkParams();
-        linkParams.Url = new string(GetString((global::ATL.ak*)url));
+        linkParams.Url = new string(GetString((global::ATL.CSimpleStringW*)url));
         linkParams.AlternativeQualityFormatList.AddRange(alternativeQualityFormatList);
         // The params keep their own default tags when none are given.
         if (predefinedTags != null)
         {
             linkParams.PredefinedTags = predefinedTags;
         }
-        linkParams.TormeraClipUID = new string(GetString((global::ATL.ak*)clipUID));
-        SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).DownloadAudioLink(linkParams);
+        linkParams.TormeraClipUID = new string(GetString((global::ATL.CSimpleStringW*)clipUID));
+        SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).DownloadAudioLink(linkParams);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -673,9 +673,9 @@ internal static partial class CaptureCoreNative
     internal static unsafe void ClearCache(
         global::CCaptureCore* @this)
     {
-        if (SubsystemMediatorRootValue((fp*)((byte*)@this + 12)) != null)
+        if (SubsystemMediatorRootValue((SubsystemMediatorGcRoot*)((byte*)@this + 12)) != null)
         {
-            SubsystemMediatorRootTarget((fp*)((byte*)@this + 12)).ClearCache();
+            SubsystemMediatorRootTarget((SubsystemMediatorGcRoot*)((byte*)@this + 12)).ClearCache();
         }
     }
 
@@ -683,9 +683,9 @@ internal static partial class CaptureCoreNative
     internal static unsafe bool IsActiveTagPollingBroken(
         global::CCaptureCore* @this)
     {
-        if (ConfigRootValue((eu*)((byte*)@this + 440)) != null)
+        if (ConfigRootValue((ConfigGcRoot*)((byte*)@this + 440)) != null)
         {
-            return ConfigRootTarget((eu*)((byte*)@this + 440)).ActiveTagPollingBroken;
+            return ConfigRootTarget((ConfigGcRoot*)((byte*)@this + 440)).ActiveTagPollingBroken;
         }
         return false;
     }
@@ -719,7 +719,7 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         global::CaptureCore.CaptureCoreTormeraItem item)
     {
-        ItemsRootTarget((fr*)((byte*)@this + 420)).OnNewDetectedItem(item);
+        ItemsRootTarget((ItemsGcRoot*)((byte*)@this + 420)).OnNewDetectedItem(item);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -736,7 +736,7 @@ internal static partial class CaptureCoreNative
         int id,
         int elapsedSeconds)
     {
-        global::CaptureCore.CaptureCoreTormeraItem item = ItemsRootTarget((fr*)((byte*)@this + 420)).GetItem(id);
+        global::CaptureCore.CaptureCoreTormeraItem item = ItemsRootTarget((ItemsGcRoot*)((byte*)@this + 420)).GetItem(id);
         if (item != null)
         {
             item.OnProgressTimeReport(elapsedSeconds);
@@ -748,7 +748,7 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         int id)
     {
-        global::CaptureCore.CaptureCoreTormeraItem item = ItemsRootTarget((fr*)((byte*)@this + 420)).GetItem(id);
+        global::CaptureCore.CaptureCoreTormeraItem item = ItemsRootTarget((ItemsGcRoot*)((byte*)@this + 420)).GetItem(id);
         // An id with no known item asks for cancellation.
         if (item == null)
         {
@@ -767,7 +767,7 @@ internal static partial class CaptureCoreNative
         global::MetaWebEx.IMetaWebExListener.StreamingProcessInfo processInfo)
     {
         global::CaptureCore.StreamingProcessInfo info = ToStreamingProcessInfo(processInfo);
-        ItemsRootTarget((fr*)((byte*)@this + 420)).OnStreamingProcessCreated(info);
+        ItemsRootTarget((ItemsGcRoot*)((byte*)@this + 420)).OnStreamingProcessCreated(info);
     }
 
     internal static unsafe void OnStreamingProcessDestroyed(
@@ -775,7 +775,7 @@ internal static partial class CaptureCoreNative
         global::MetaWebEx.IMetaWebExListener.StreamingProcessInfo processInfo)
     {
         global::CaptureCore.StreamingProcessInfo info = ToStreamingProcessInfo(processInfo);
-        ItemsRootTarget((fr*)((byte*)@this + 420)).OnStreamingProcessDestroyed(info);
+        ItemsRootTarget((ItemsGcRoot*)((byte*)@this + 420)).OnStreamingProcessDestroyed(info);
     }
 
     internal static unsafe void OnCaptureSuccessfullyFinished(
@@ -783,18 +783,18 @@ internal static partial class CaptureCoreNative
     {
         // Here @this points 4 bytes into the object. Stepping back 4 reaches the start that the
         // 420 offset is measured from.
-        if (ItemsRootTarget((fr*)((byte*)@this - 4 + 420)).featureStates != null)
+        if (ItemsRootTarget((ItemsGcRoot*)((byte*)@this - 4 + 420)).featureStates != null)
         {
-            ItemsRootTarget((fr*)((byte*)@this - 4 + 420)).featureStates.ScreenCaptureFeatureState = global::Capture.FeatureState.Succeeded;
+            ItemsRootTarget((ItemsGcRoot*)((byte*)@this - 4 + 420)).featureStates.ScreenCaptureFeatureState = global::Capture.FeatureState.Succeeded;
         }
     }
 
     internal static unsafe void OnCaptureFinished(
         global::CCaptureCore* @this)
     {
-        if (ItemsRootTarget((fr*)((byte*)@this - 4 + 420)).featureStates != null)
+        if (ItemsRootTarget((ItemsGcRoot*)((byte*)@this - 4 + 420)).featureStates != null)
         {
-            ItemsRootTarget((fr*)((byte*)@this - 4 + 420)).featureStates.ScreenCaptureFeatureState = global::Capture.FeatureState.Finished;
+            ItemsRootTarget((ItemsGcRoot*)((byte*)@this - 4 + 420)).featureStates.ScreenCaptureFeatureState = global::Capture.FeatureState.Finished;
         }
     }
 
@@ -802,9 +802,9 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         [MarshalAs(UnmanagedType.U1)] bool timeLimitReached)
     {
-        if (ItemsRootTarget((fr*)((byte*)@this - 4 + 420)).featureStates != null)
+        if (ItemsRootTarget((ItemsGcRoot*)((byte*)@this - 4 + 420)).featureStates != null)
         {
-            ItemsRootTarget((fr*)((byte*)@this - 4 + 420)).featureStates.ScreenCaptureFeatureState = global::Capture.FeatureState.Disabled;
+            ItemsRootTarget((ItemsGcRoot*)((byte*)@this - 4 + 420)).featureStates.ScreenCaptureFeatureState = global::Capture.FeatureState.Disabled;
         }
         // The state is set to disabled in both cases. Only a reached time limit adds the feature
         // report.
@@ -833,11 +833,11 @@ internal static partial class CaptureCoreNative
         // ignored.
         if (IsFeatureEnabled(@this, false))
         {
-            newAudioItems = ItemsRootTarget((fr*)((byte*)@this + 420)).GetAudioItemsStatesInfo().newItems;
+            newAudioItems = ItemsRootTarget((ItemsGcRoot*)((byte*)@this + 420)).GetAudioItemsStatesInfo().newItems;
         }
         if (IsFeatureEnabled(@this, true))
         {
-            newVideoItems = ItemsRootTarget((fr*)((byte*)@this + 420)).GetVideoItemsStatesInfo().newItems;
+            newVideoItems = ItemsRootTarget((ItemsGcRoot*)((byte*)@this + 420)).GetVideoItemsStatesInfo().newItems;
         }
         return newAudioItems > 0 || newVideoItems > 0;
     }
@@ -851,14 +851,14 @@ internal static partial class CaptureCoreNative
         global::CCaptureCore* @this,
         global::ManagedInterfaces.ICOMediatorManaged mediator)
     {
-        AssignMediatorRoot((eq*)((byte*)@this + 564), mediator);
+        AssignMediatorRoot((MediatorGcRoot*)((byte*)@this + 564), mediator);
     }
 
     internal static unsafe void OnNewItem(
         global::CCaptureCore* @this,
         global::CaptureCore.CaptureCoreTormeraItem item)
     {
-        ItemsRootTarget((fr*)((byte*)@this + 420)).OnNewItem(item);
+        ItemsRootTarget((ItemsGcRoot*)((byte*)@this + 420)).OnNewItem(item);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -913,58 +913,58 @@ internal static partial class CaptureCoreNative
         *((byte*)@this + 328) = 1;
         *((byte*)@this + 329) = 1;
         *(int*)((byte*)@this + 332) = 50;
-        InitSubsystemMediatorRoot((fp*)((byte*)@this + 12));
-        InitSessionFolderManagerRoot((fl*)((byte*)@this + 236));
-        InitFeatureLimitsRoot((fk*)((byte*)@this + 248));
-        InitPlaybackDeviceProviderRoot((ez*)((byte*)@this + 408));
-        InitDriverCheckerRoot((fa*)((byte*)@this + 412));
-        InitAsyncerRoot((fb*)((byte*)@this + 416));
-        InitItemsRoot((fr*)((byte*)@this + 420));
-        InitPostProcessingRoot((ey*)((byte*)@this + 424));
-        InitFeaturesValidatorRoot((ex*)((byte*)@this + 428));
-        InitLicenseManagerRoot((ew*)((byte*)@this + 432));
-        InitJoinerRoot((ev*)((byte*)@this + 436));
-        InitConfigRoot((eu*)((byte*)@this + 440));
-        ConstructString((global::ATL.ag*)((byte*)@this + 444), string.Empty);
-        InitSiteHintRoot((et*)((byte*)@this + 452));
-        InitFingerprintRoot((es*)((byte*)@this + 556));
-        InitTagsRoot((er*)((byte*)@this + 560));
-        InitMediatorRoot((eq*)((byte*)@this + 564));
+        InitSubsystemMediatorRoot((SubsystemMediatorGcRoot*)((byte*)@this + 12));
+        InitSessionFolderManagerRoot((SessionFolderManagerGcRoot*)((byte*)@this + 236));
+        InitFeatureLimitsRoot((FeatureLimitsGcRoot*)((byte*)@this + 248));
+        InitPlaybackDeviceProviderRoot((PlaybackDeviceProviderGcRoot*)((byte*)@this + 408));
+        InitDriverCheckerRoot((DriverCheckerGcRoot*)((byte*)@this + 412));
+        InitAsyncerRoot((AsyncerGcRoot*)((byte*)@this + 416));
+        InitItemsRoot((ItemsGcRoot*)((byte*)@this + 420));
+        InitPostProcessingRoot((PostProcessingGcRoot*)((byte*)@this + 424));
+        InitFeaturesValidatorRoot((FeaturesValidatorGcRoot*)((byte*)@this + 428));
+        InitLicenseManagerRoot((LicenseManagerGcRoot*)((byte*)@this + 432));
+        InitJoinerRoot((JoinerGcRoot*)((byte*)@this + 436));
+        InitConfigRoot((ConfigGcRoot*)((byte*)@this + 440));
+        ConstructString((global::ATL.CStringW*)((byte*)@this + 444), string.Empty);
+        InitSiteHintRoot((SiteHintGcRoot*)((byte*)@this + 452));
+        InitFingerprintRoot((FingerprintGcRoot*)((byte*)@this + 556));
+        InitTagsRoot((TagsGcRoot*)((byte*)@this + 560));
+        InitMediatorRoot((MediatorGcRoot*)((byte*)@this + 564));
 
-        AssignFeatureLimitsRoot((fk*)((byte*)@this + 248), new global::CaptureCore.FeatureLimits());
-        AssignSessionFolderManagerRoot((fl*)((byte*)@this + 236), new global::CaptureCore.SessionFolderManager());
-        AssignItemsRoot((fr*)((byte*)@this + 420), new global::CaptureCore.CaptureCoreManaged());
-        AssignConfigRoot((eu*)((byte*)@this + 440), new MetaWebExConfigManaged());
-        AssignJoinerRoot((ev*)((byte*)@this + 436), new global::CaptureCore.AdaptiveStreamingJoinerManaged());
-        AssignFingerprintRoot((es*)((byte*)@this + 556), new global::CaptureCore.FingerprintServiceManaged());
-        AssignPlaybackDeviceProviderRoot((ez*)((byte*)@this + 408), new PlaybackDeviceProvider());
-        AssignDriverCheckerRoot((fa*)((byte*)@this + 412), new DriverChecker());
-        AssignAsyncerRoot((fb*)((byte*)@this + 416), new CaptureCoreAsyncer(@this));
+        AssignFeatureLimitsRoot((FeatureLimitsGcRoot*)((byte*)@this + 248), new global::CaptureCore.FeatureLimits());
+        AssignSessionFolderManagerRoot((SessionFolderManagerGcRoot*)((byte*)@this + 236), new global::CaptureCore.SessionFolderManager());
+        AssignItemsRoot((ItemsGcRoot*)((byte*)@this + 420), new global::CaptureCore.CaptureCoreManaged());
+        AssignConfigRoot((ConfigGcRoot*)((byte*)@this + 440), new MetaWebExConfigManaged());
+        AssignJoinerRoot((JoinerGcRoot*)((byte*)@this + 436), new global::CaptureCore.AdaptiveStreamingJoinerManaged());
+        AssignFingerprintRoot((FingerprintGcRoot*)((byte*)@this + 556), new global::CaptureCore.FingerprintServiceManaged());
+        AssignPlaybackDeviceProviderRoot((PlaybackDeviceProviderGcRoot*)((byte*)@this + 408), new PlaybackDeviceProvider());
+        AssignDriverCheckerRoot((DriverCheckerGcRoot*)((byte*)@this + 412), new DriverChecker());
+        AssignAsyncerRoot((AsyncerGcRoot*)((byte*)@this + 416), new CaptureCoreAsyncer(@this));
         // The mediator stays null when the engine cannot be loaded; every engine call checks it.
         MetaWebExInterfaceLoader loader = new MetaWebExInterfaceLoader();
-        AssignSubsystemMediatorRoot((fp*)((byte*)@this + 12), loader.LoadInterface<global::MetaWebEx.ISubsystemMediator>());
+        AssignSubsystemMediatorRoot((SubsystemMediatorGcRoot*)((byte*)@this + 12), loader.LoadInterface<global::MetaWebEx.ISubsystemMediator>());
     }
 
     internal static unsafe void DestructCaptureCore(
         global::CCaptureCore* @this)
     {
-        FreeMediatorRoot((eq*)((byte*)@this + 564));
-        FreeTagsRoot((er*)((byte*)@this + 560));
-        FreeFingerprintRoot((es*)((byte*)@this + 556));
-        FreeSiteHintRoot((et*)((byte*)@this + 452));
-        DestroyString((global::ATL.ag*)((byte*)@this + 444));
-        FreeConfigRoot((eu*)((byte*)@this + 440));
-        FreeJoinerRoot((ev*)((byte*)@this + 436));
-        FreeLicenseManagerRoot((ew*)((byte*)@this + 432));
-        FreeFeaturesValidatorRoot((ex*)((byte*)@this + 428));
-        FreePostProcessingRoot((ey*)((byte*)@this + 424));
-        FreeItemsRoot((fr*)((byte*)@this + 420));
-        FreeAsyncerRoot((fb*)((byte*)@this + 416));
-        FreeDriverCheckerRoot((fa*)((byte*)@this + 412));
-        FreePlaybackDeviceProviderRoot((ez*)((byte*)@this + 408));
-        FreeFeatureLimitsRoot((fk*)((byte*)@this + 248));
-        FreeSessionFolderManagerRoot((fl*)((byte*)@this + 236));
-        FreeSubsystemMediatorRoot((fp*)((byte*)@this + 12));
+        FreeMediatorRoot((MediatorGcRoot*)((byte*)@this + 564));
+        FreeTagsRoot((TagsGcRoot*)((byte*)@this + 560));
+        FreeFingerprintRoot((FingerprintGcRoot*)((byte*)@this + 556));
+        FreeSiteHintRoot((SiteHintGcRoot*)((byte*)@this + 452));
+        DestroyString((global::ATL.CStringW*)((byte*)@this + 444));
+        FreeConfigRoot((ConfigGcRoot*)((byte*)@this + 440));
+        FreeJoinerRoot((JoinerGcRoot*)((byte*)@this + 436));
+        FreeLicenseManagerRoot((LicenseManagerGcRoot*)((byte*)@this + 432));
+        FreeFeaturesValidatorRoot((FeaturesValidatorGcRoot*)((byte*)@this + 428));
+        FreePostProcessingRoot((PostProcessingGcRoot*)((byte*)@this + 424));
+        FreeItemsRoot((ItemsGcRoot*)((byte*)@this + 420));
+        FreeAsyncerRoot((AsyncerGcRoot*)((byte*)@this + 416));
+        FreeDriverCheckerRoot((DriverCheckerGcRoot*)((byte*)@this + 412));
+        FreePlaybackDeviceProviderRoot((PlaybackDeviceProviderGcRoot*)((byte*)@this + 408));
+        FreeFeatureLimitsRoot((FeatureLimitsGcRoot*)((byte*)@this + 248));
+        FreeSessionFolderManagerRoot((SessionFolderManagerGcRoot*)((byte*)@this + 236));
+        FreeSubsystemMediatorRoot((SubsystemMediatorGcRoot*)((byte*)@this + 12));
     }
 
     /// <summary>

@@ -47,23 +47,23 @@ internal struct CTormeraSystemPlaybackDeviceEnabler { }
 internal struct CFormatString { }
 
 // Managed roots: each is a four-byte slot holding a GCHandle.
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct cf { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct eq { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct er { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct es { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct et { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct eu { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ev { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ew { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ex { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ey { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ez { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fa { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fb { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fk { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fl { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fp { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fr { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct AudioCoreGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct MediatorGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct TagsGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct FingerprintGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct SiteHintGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ConfigGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct JoinerGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct LicenseManagerGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct FeaturesValidatorGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct PostProcessingGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct PlaybackDeviceProviderGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct DriverCheckerGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct AsyncerGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct FeatureLimitsGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct SessionFolderManagerGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct SubsystemMediatorGcRoot { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ItemsGcRoot { }
 
 internal enum EOperationResult
 {

@@ -7,16 +7,16 @@ using System.Runtime.InteropServices;
 namespace ATL
 {
     /// <summary>
-    /// CStringW: a four-byte slot holding a GCHandle to its pinned, zero-terminated characters.
+    /// The base of CStringW, through which its characters are read and emptied; the same layout.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 4)]
-    internal struct ak { }
+    internal struct CSimpleStringW { }
 
     /// <summary>
-    /// The same string as a by-value parameter; the same layout.
+    /// A four-byte slot holding a GCHandle to its pinned, zero-terminated characters.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 4)]
-    internal struct ag { }
+    internal struct CStringW { }
 }
 
 namespace boost
@@ -87,7 +87,7 @@ internal static partial class CaptureCoreNative
         throw new InvalidOperationException("invalid parameter");
     }
 
-    internal static unsafe ATL.ag* ConstructString(ATL.ag* @this, string value)
+    internal static unsafe ATL.CStringW* ConstructString(ATL.CStringW* @this, string value)
     {
         char[] chars = (value + "\0").ToCharArray();
         *(int*)@this = GCHandle.ToIntPtr(GCHandle.Alloc(chars, GCHandleType.Pinned)).ToInt32();
@@ -97,21 +97,21 @@ internal static partial class CaptureCoreNative
     /// <summary>
     /// The string's characters, valid until the string changes or is destroyed.
     /// </summary>
-    internal static unsafe char* GetString(ATL.ak* @this)
+    internal static unsafe char* GetString(ATL.CSimpleStringW* @this)
     {
         return (char*)GCHandle.FromIntPtr(new IntPtr(*(int*)@this)).AddrOfPinnedObject();
     }
 
-    internal static unsafe void DestroyString(ATL.ag* @this)
+    internal static unsafe void DestroyString(ATL.CStringW* @this)
     {
         GCHandle.FromIntPtr(new IntPtr(*(int*)@this)).Free();
         *(int*)@this = 0;
     }
 
-    internal static unsafe void EmptyString(ATL.ak* @this)
+    internal static unsafe void EmptyString(ATL.CSimpleStringW* @this)
     {
-        DestroyString((ATL.ag*)@this);
-        ConstructString((ATL.ag*)@this, string.Empty);
+        DestroyString((ATL.CStringW*)@this);
+        ConstructString((ATL.CStringW*)@this, string.Empty);
     }
 
     /// <summary>
