@@ -23,7 +23,7 @@ namespace BelsaTra.GarmeRix
 
 		public bool AdjustHeigthForElementBelow = true;
 
-		bool isSplitterrDraggingInProgress = false;
+		bool isSplitterDraggingInProgress = false;
 
 		double initialSplitterYPos = 0;
 
@@ -60,12 +60,12 @@ namespace BelsaTra.GarmeRix
 
 			// Dragging only starts if capture succeeds, so moves outside the grid keep arriving
 			// until the button is released.
-			isSplitterrDraggingInProgress = splitterGrid.CaptureMouse();
+			isSplitterDraggingInProgress = splitterGrid.CaptureMouse();
 		}
 
 		private void splitter_MouseMove(object sender, MouseEventArgs e)
 		{
-			if (isSplitterrDraggingInProgress)
+			if (isSplitterDraggingInProgress)
 			{
 				// Positive deltaY means the pointer moved up, so the element above shrinks and the
 				// element below grows by the same amount. The last applied delta is added back
@@ -103,7 +103,7 @@ namespace BelsaTra.GarmeRix
 		private void splitter_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
 		{
 			splitterGrid.ReleaseMouseCapture();
-			isSplitterrDraggingInProgress = false;
+			isSplitterDraggingInProgress = false;
 
 		}
 

@@ -34,7 +34,7 @@ namespace BelsaTra.GarmeRix
 				if (!_sharedDictionaries.ContainsKey(value))
 				{
 					base.Source = value;
-					_sharedDictionaries.Add(value, (ResourceDictionary)this);
+					_sharedDictionaries.Add(value, this);
 				}
 				else
 				{

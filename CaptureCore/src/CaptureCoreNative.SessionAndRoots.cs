@@ -105,7 +105,7 @@ internal static partial class CaptureCoreNative
     {
         // The restriction check runs only for a WOW64 process on a system before Windows 10.
         // Everywhere else the answer is false without looking for 64-bit browsers.
-        if (IsWow64App() && false == isWin10OrLater())
+        if (IsWow64App() && !isWin10OrLater())
         {
             return AnyWow64RestrictionApplies(p);
         }
@@ -117,7 +117,7 @@ internal static partial class CaptureCoreNative
     {
         // Any one of the four checks is enough. They short-circuit left to right, so later checks
         // are skipped once one returns true.
-        return (IsChrome64BitRunning() || IsFirefox64BitRunning() || IsInternetExplorer64BitRunning() || IsOpera64BitRunning()) ? true : false;
+        return IsChrome64BitRunning() || IsFirefox64BitRunning() || IsInternetExplorer64BitRunning() || IsOpera64BitRunning();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -125,7 +125,7 @@ internal static partial class CaptureCoreNative
     {
         // A per-item attribute overrides the category rule. The category is consulted only when
         // the item itself is not marked auto-recordable.
-        return (item.mweItem.Attribs.IsAutoRecordable || IsCategoryAutoRecordable(p, item.Category, item.coreItem.IsVideo)) ? true : false;
+        return item.mweItem.Attribs.IsAutoRecordable || IsCategoryAutoRecordable(p, item.Category, item.coreItem.IsVideo);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -248,12 +248,10 @@ internal static partial class CaptureCoreNative
 
     internal static unsafe MetaWebEx.SiteHintBrowser FindSiteHintBrowser(CCaptureCore* p, MetaWebEx.SiteHint siteHint, string mainProcessName)
     {
-        MetaWebEx.SiteHintBrowser siteHintBrowser = null;
         // Matching is a case-insensitive substring test of the browser Id inside the process name.
         // For example, Id "Chrome" matches "chrome.exe". The first match in Browsers order wins.
-        foreach (MetaWebEx.SiteHintBrowser tempSiteHintBrowser in siteHint.Browsers)
+        foreach (MetaWebEx.SiteHintBrowser siteHintBrowser in siteHint.Browsers)
         {
-            siteHintBrowser = tempSiteHintBrowser;
             if (mainProcessName.ToLower().Contains(siteHintBrowser.Id.ToLower()))
             {
                 return siteHintBrowser;

@@ -88,7 +88,7 @@ namespace SoltaTix {
                 }
 
                 CurrentProgressPercentage = currentStepMaxPercentage;
-                currentStep = (InstallStep)((int)currentStep + 1);
+                currentStep = currentStep + 1;
 
                 if(currentStep == InstallStep.Download && (this.skipDownloadArchiveStep || DEBUG_UseUnpackedFolder))
                     currentStep = DEBUG_UseUnpackedFolder ? InstallStep.ParseMSIFile : InstallStep.UnpackSFXArchive;
@@ -107,8 +107,8 @@ namespace SoltaTix {
                 bool bNeedsRegularIncrease = true;
                 if(currentStep == InstallStep.Download) {
                     int bytesReceived = 0, totalBytesToReceive = 100;
-                    bool sucess = iceApp.getDownloadProgress(ref bytesReceived, ref totalBytesToReceive);
-                    if(sucess) {
+                    bool success = iceApp.getDownloadProgress(ref bytesReceived, ref totalBytesToReceive);
+                    if(success) {
                         int downloadProgress = ((int)((bytesReceived * 100.0) / totalBytesToReceive));
                         CurrentProgressPercentage = currentStepMinPercentage + (downloadProgress * (currentStepMaxPercentage - currentStepMinPercentage) / 100);
                         CurrentStepAdditionalInfo = String.Format("{0}%", downloadProgress);

@@ -225,7 +225,6 @@ namespace BelsaTra.GarmeRix.CommandMenuFramework
 
         private void Parent_MouseLeave(object sender, MouseEventArgs e)
         {
-            IInputElement mouseDirectlyOver = Mouse.DirectlyOver;
             // Moving from the parent onto one of its adorners is not a real leave, so the menu is
             // kept.
             if (Utils.GUIUtils.FindAncestor<AdornerBase>(Mouse.DirectlyOver as FrameworkElement) != null) return;

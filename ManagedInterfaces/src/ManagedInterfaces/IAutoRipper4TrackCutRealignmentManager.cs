@@ -8,6 +8,6 @@ namespace ManagedInterfaces
 		/// Streams are identified by a UID string, not by object reference.
 		/// </summary>
 		void stopStreamWishHunting(string streamUID);
-		void sendPPQItemBackToAutorip(RippedFileData ripFIleDate);
+		void sendPPQItemBackToAutorip(RippedFileData rippedFileData);
 	}
 }
