@@ -88,7 +88,7 @@ namespace SoltaTix
 
             progressBar.Value = 0;
 
-            timer.Interval = TimeSpan.FromMilliseconds(500);
+            timer.Interval = TimeSpan.FromMilliseconds(InstallerSteps.TIMER_TICK);
             timer.Tick += Timer_Tick;
             timer.Start();
         }
