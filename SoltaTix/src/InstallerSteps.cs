@@ -88,7 +88,7 @@ namespace SoltaTix {
                 }
 
                 CurrentProgressPercentage = currentStepMaxPercentage;
-                currentStep = currentStep + 1;
+                currentStep++;
 
                 if(currentStep == InstallStep.Download && (this.skipDownloadArchiveStep || DEBUG_UseUnpackedFolder))
                     currentStep = DEBUG_UseUnpackedFolder ? InstallStep.ParseMSIFile : InstallStep.UnpackSFXArchive;
